@@ -1,4 +1,4 @@
-using FoxHID;
+using FoxH.HID;
 using Microsoft.Win32;
 using SharpDX;
 using SharpDX.Direct2D1;
@@ -76,6 +76,20 @@ namespace EasyJoy32
         public EasyJoy32()
         {
             InitializeComponent();
+            // Mono's PropertyGrid has none of these colours, so they are set on Windows alone.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                SetGridColors();
+            }
+        }
+
+        private void SetGridColors()
+        {
+            this.propertyGrid1.CommandsBorderColor = System.Drawing.Color.Black;
+            this.propertyGrid1.DisabledItemForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(127)))), ((int)(((byte)(227)))), ((int)(((byte)(227)))), ((int)(((byte)(227)))));
+            this.propertyGrid1.HelpBorderColor = System.Drawing.Color.Black;
+            this.propertyGrid1.SelectedItemWithFocusBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(194)))), ((int)(((byte)(74)))), ((int)(((byte)(75)))));
+            this.propertyGrid1.ViewBorderColor = System.Drawing.Color.Black;
         }
 
         private void EasyJoy32_Load(object sender, EventArgs e)
@@ -138,7 +152,7 @@ namespace EasyJoy32
             {
                 if (s.Substring(s.LastIndexOf(".")) == ".ini")
                 {
-                    string name = s.Substring(s.LastIndexOf("\\"));
+                    string name = s.Substring(s.LastIndexOf(Path.DirectorySeparatorChar));
                     iniString s1 = new iniString("Language");
                     string temp1 = s1.IniReadValue("Language", s);
                     // Only .ini files with a non-empty Language value count as language files.
@@ -208,12 +222,33 @@ namespace EasyJoy32
                             MessageBox.Show("Easy Joy 32 One " + GetLS("LinkOK") + "\n" + GetLS("LinkOK") + " ： " + key2 + "." + key3 + "." + key4 + "\n" + (key1 == 0 ? GetLS("Unregistered") : GetLS("Registered")));
                             ERROR.Text = "";
                             setProperty();
+                            // An unregistered board is offered the registration dialog; the key is
+                            // sent as 16 bytes, high hex digit first, and the board checks it.
+                            if (key1 == 0)
+                            {
+                                LicenseKey licenseKey = new LicenseKey(HID.LicenseKey);
+                                if (licenseKey.ShowDialog(this) == DialogResult.OK)
+                                {
+                                    string key = licenseKey.licenseKey1 + licenseKey.licenseKey2 + licenseKey.licenseKey3 + licenseKey.licenseKey4;
+                                    byte[] bytes = new byte[16];
+                                    for (int i = 0; i < bytes.Length; i++)
+                                    {
+                                        bytes[i] = (byte)((char2byte(key[2 * i]) << 4) + char2byte(key[2 * i + 1]));
+                                    }
+                                    HID.addReport(new Report(ReportMode.LicenseKey, bytes));
+                                }
+                            }
                         }
                         break;
                     case "Save":
                         {
                             MessageBox.Show("Easy Joy 32 One " + GetLS("SaveOK"));
                             LOG.Text = GetLS("SaveOK");
+                            // The registry step is Windows-only: Mono has no WindowsIdentity.
+                            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                            {
+                                break;
+                            }
                             // After a save, OEMName under the current user's SID in HKEY_USERS is
                             // set to the device name. If the key is missing, OpenSubKey gives null
                             // and the step is skipped.
@@ -321,8 +356,13 @@ namespace EasyJoy32
 
         private void OnUpdate()
         {
-            // MaxWorkingSet is written back with its current value on every frame. The Process
-            // object is disposed each time to avoid leaking handles.
+            // MaxWorkingSet is written back with its current value on every frame, on Windows
+            // alone: under Mono it throws. The Process object is disposed each time to avoid
+            // leaking handles.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                return;
+            }
             Process p = Process.GetCurrentProcess();
             p.MaxWorkingSet = Process.GetCurrentProcess().MaxWorkingSet;
             p.Dispose();
@@ -356,7 +396,7 @@ namespace EasyJoy32
                 RenderTarget2D.FillRoundedRectangle(renderAxisName, SceneColorBrush);
                 SceneColorBrush.Color = axis.GetColor();
                 // A disabled axis draws only its name plate, with no label, trace or value.
-                if (axis.On != BOOL.BOOL_FALSE)
+                if (axis.On != BOOL.关)
                 {
                     RenderTarget2D.DrawText(GetLS("AxisName" + index), TextFormat, new RectangleF(left, index * 25.6f + top - 2, 64, 25.6f), SceneColorBrush);
                 }
@@ -690,7 +730,7 @@ namespace EasyJoy32
                     rect.Width += 2;
                     rect.Height += 2;
                     SceneColorBrush.Color = Color.Red;
-                    RenderTarget2D.DrawRectangle((RectangleF)rect, SceneColorBrush, 2f);
+                    RenderTarget2D.DrawRectangle(new RectangleF(rect.X, rect.Y, rect.Width, rect.Height), SceneColorBrush, 2f);
                 }
                  foreach (int array in currentButton)
                 {
@@ -700,7 +740,7 @@ namespace EasyJoy32
                     rect.Width += 2;
                     rect.Height += 2;
                     SceneColorBrush.Color = Color.Red;
-                    RenderTarget2D.DrawRectangle((RectangleF)rect, SceneColorBrush, 2f);
+                    RenderTarget2D.DrawRectangle(new RectangleF(rect.X, rect.Y, rect.Width, rect.Height), SceneColorBrush, 2f);
                 }
 
                 RenderTarget2D.EndDraw();
@@ -1134,7 +1174,7 @@ namespace EasyJoy32
                             {
                                 HID.addReport(new Report(ReportMode.AxisOn, (byte)currentAxis[i], xDriver));
                                 // Any nonzero choice enables the axis, and only 0 disables it.
-                                HID.joy.axisList[currentAxis[i]].On = xDriver == 0 ? BOOL.BOOL_FALSE : BOOL.BOOL_TRUE;
+                                HID.joy.axisList[currentAxis[i]].On = xDriver == 0 ? BOOL.关 : BOOL.开;
                             }
                         }
                     }
@@ -1207,7 +1247,7 @@ namespace EasyJoy32
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
                                 HID.addReport(new Report(ReportMode.AxisReverse, (byte)currentAxis[i], xDriver));
-                                HID.joy.axisList[currentAxis[i]].reverse = xDriver == 0 ? BOOL.BOOL_FALSE : BOOL.BOOL_TRUE;
+                                HID.joy.axisList[currentAxis[i]].reverse = xDriver == 0 ? BOOL.关 : BOOL.开;
                             }
                         }
                     }
@@ -1789,7 +1829,7 @@ namespace EasyJoy32
             {
                 HID.addReport(new Report(ReportMode.ButtonOn, (byte)i, (byte)HID.joy.buttonList[i].On));
                 HID.addReport(new Report(ReportMode.ButtonIndex, (byte)i, HID.joy.buttonList[i].Count));
-                HID.addReport(new Report(ReportMode.ButtonMode, (byte)i, (byte)HID.joy.buttonList[i].Mode));
+                HID.addReport(new Report(ReportMode.ButtonMode, (byte)i, HID.joy.buttonList[i].Mode));
                 HID.addReport(new Report(ReportMode.BackLight, (byte)i, HID.joy.buttonList[i].R, HID.joy.buttonList[i].G, HID.joy.buttonList[i].B));
                 HID.addReport(new Report(ReportMode.SetKeyBoard, (byte)i, HID.joy.buttonList[i].fun,
                      HID.joy.buttonList[i].code));
@@ -2156,24 +2196,19 @@ namespace EasyJoy32
             // propertyGrid1
             // 
             this.propertyGrid1.CategoryForeColor = System.Drawing.SystemColors.ControlLight;
-            this.propertyGrid1.CommandsBorderColor = System.Drawing.Color.Black;
             this.propertyGrid1.CommandsForeColor = System.Drawing.SystemColors.ControlLight;
-            this.propertyGrid1.DisabledItemForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(127)))), ((int)(((byte)(227)))), ((int)(((byte)(227)))), ((int)(((byte)(227)))));
             this.propertyGrid1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.propertyGrid1.Font = new System.Drawing.Font("Microsoft YaHei", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.propertyGrid1.HelpBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(29)))), ((int)(((byte)(34)))), ((int)(((byte)(40)))));
-            this.propertyGrid1.HelpBorderColor = System.Drawing.Color.Black;
             this.propertyGrid1.HelpForeColor = System.Drawing.SystemColors.ControlLight;
             this.propertyGrid1.LineColor = System.Drawing.Color.FromArgb(((int)(((byte)(28)))), ((int)(((byte)(31)))), ((int)(((byte)(46)))));
             this.propertyGrid1.Location = new System.Drawing.Point(0, 0);
             this.propertyGrid1.Name = "propertyGrid1";
             this.propertyGrid1.PropertySort = System.Windows.Forms.PropertySort.Categorized;
-            this.propertyGrid1.SelectedItemWithFocusBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(194)))), ((int)(((byte)(74)))), ((int)(((byte)(75)))));
             this.propertyGrid1.Size = new System.Drawing.Size(212, 642);
             this.propertyGrid1.TabIndex = 0;
             this.propertyGrid1.ToolbarVisible = false;
             this.propertyGrid1.ViewBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(29)))), ((int)(((byte)(34)))), ((int)(((byte)(40)))));
-            this.propertyGrid1.ViewBorderColor = System.Drawing.Color.Black;
             this.propertyGrid1.ViewForeColor = System.Drawing.SystemColors.ControlLight;
             this.propertyGrid1.PropertyValueChanged += new System.Windows.Forms.PropertyValueChangedEventHandler(this.propertyGrid1_PropertyValueChanged);
             // 

@@ -336,12 +336,12 @@ namespace EasyJoy32
                             // report[2] is the axis index. As a byte it is never negative, so only
                             // the upper bound matters, and an index outside the list is ignored.
                             if (report[2] >= 0 && report[2] < joy.axisList.Count) {
-                                joy.axisList[report[2]].On = report[3] == 0 ? BOOL.False : BOOL.True;
+                                joy.axisList[report[2]].On = report[3] == 0 ? BOOL.关 : BOOL.开;
                                 joy.axisList[report[2]].maxPC = report[4];
                                 joy.axisList[report[2]].maxCC = report[5];
                                 joy.axisList[report[2]].maxCY = report[6];
                                 joy.axisList[report[2]].mapping = report[7];
-                                joy.axisList[report[2]].reverse = report[8] == 0 ? BOOL.False : BOOL.True;
+                                joy.axisList[report[2]].reverse = report[8] == 0 ? BOOL.关 : BOOL.开;
                                 // Calibration values are big-endian, high byte first, unlike the
                                 // live axis data. report[9]=0x12 and report[10]=0x34 give minValue
                                 // 0x1234.
@@ -400,7 +400,7 @@ namespace EasyJoy32
                             joy.axisList[7].Identification = (AxisIdentification)(report[12] - 48);
                             break;
                         case (byte)ReportMode.GetKeyBoardSwitch:
-                            joy.KeyBoardSwitch = report[2] == 0 ? BOOL.False : BOOL.True;
+                            joy.KeyBoardSwitch = report[2] == 0 ? BOOL.关 : BOOL.开;
                             break;
                         case (byte)ReportMode.GetBLM:
                             joy.BLM = (BackLightMode)report[2];
@@ -408,13 +408,13 @@ namespace EasyJoy32
                             break;
                         case (byte)ReportMode.GetName:
                             // The name takes the 32 bytes at 2 to 33, the rest of the 35-byte
-                            // report. It is decoded with the system ANSI code page and not
-                            // trimmed.
+                            // report. It is decoded with the system ANSI code page, and the zero
+                            // bytes that pad it are cut, so that it fits a Name report again.
                             byte[] temp = new byte[32];
                             for (int a = 0; a < 32; a++) {
                                 temp[a] = report[2 + a];
                             }
-                            joy.name = Encoding.Default.GetString(temp);
+                            joy.name = Encoding.Default.GetString(temp).TrimEnd('\0');
                             break;
                         case (byte)ReportMode.GetColorSort:
                             joy.ColorOrder = (RgbOrder)report[2];

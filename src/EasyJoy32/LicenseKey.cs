@@ -168,7 +168,7 @@ namespace EasyJoy32
 
         private TextBox key1;
 
-        private Button button1;
+        private System.Windows.Forms.Button button1;
 
         private TextBox key2;
 
@@ -176,7 +176,7 @@ namespace EasyJoy32
 
         private TextBox key4;
 
-        private Button buttonClipboard;
+        private System.Windows.Forms.Button buttonClipboard;
         #endregion
     }
 }
