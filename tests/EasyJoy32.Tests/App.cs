@@ -215,6 +215,14 @@ public sealed class App : IDisposable
     }
 
     /// <summary>
+    /// Button i's square on the canvas, as the program's own hit test finds it.
+    /// </summary>
+    public SharpDX.Rectangle Button(int i)
+    {
+        return HID.joy.GetButtonRect((System.Drawing.Point)Get(Form, "start"), i);
+    }
+
+    /// <summary>
     /// Drags a selection box over the canvas, as a mouse would.
     /// </summary>
     public void Drag(int x1, int y1, int x2, int y2)

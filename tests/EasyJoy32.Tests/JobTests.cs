@@ -38,16 +38,6 @@ public class JobTests
         Assert.Equal(AxisIdentification.Dial, HID.joy.axisList[7].Identification);
     }
 
-    private static int ButtonX(int i)
-    {
-        return 40 + i % 18 * 36 + 2;
-    }
-
-    private static int ButtonY(int i)
-    {
-        return (int)(40 + 234.8f + i / 18 * 36 + 2);
-    }
-
     private Bitmap Canvas()
     {
         return app.Ui(() =>
@@ -73,9 +63,9 @@ public class JobTests
                 Thread.Sleep(60);
                 using (Bitmap canvas = Canvas()) {
                     return HID.joy.buttonList[pressed].State == 1
-                        && canvas.GetPixel(ButtonX(pressed) + 3, ButtonY(pressed) + 3).ToArgb() == Color.Red.ToArgb()
-                        && canvas.GetPixel(ButtonX(127) + 3, ButtonY(127) + 3).ToArgb() == Color.White.ToArgb()
-                        && canvas.GetPixel(ButtonX(126) + 3, ButtonY(126) + 3).ToArgb() == Color.LightGray.ToArgb()
+                        && canvas.GetPixel(app.Button(pressed).X + 3, app.Button(pressed).Y + 3).ToArgb() == Color.Red.ToArgb()
+                        && canvas.GetPixel(app.Button(127).X + 3, app.Button(127).Y + 3).ToArgb() == Color.White.ToArgb()
+                        && canvas.GetPixel(app.Button(126).X + 3, app.Button(126).Y + 3).ToArgb() == Color.LightGray.ToArgb()
                         && canvas.GetPixel(5, 5).ToArgb() == Color.FromArgb(35, 39, 48).ToArgb();
                 }
             });
@@ -89,7 +79,7 @@ public class JobTests
     public void Select_outlines_the_items_under_the_box_and_shows_their_rows()
     {
         // From the middle of axis 1 down to button 19 (row 1, column 1).
-        app.Drag(70, 70, ButtonX(19) + 5, ButtonY(19) + 5);
+        app.Drag(70, 70, app.Button(19).X + 5, app.Button(19).Y + 5);
         Assert.Equal(Enumerable.Range(1, 7), app.Ui(() => ((System.Collections.Generic.List<int>)app.Field("currentAxis")).ToArray()));
         Assert.Equal(new[] { 0, 1, 18, 19 }, app.Ui(() => ((System.Collections.Generic.List<int>)app.Field("currentButton")).ToArray()));
         PropertyProps rows = (PropertyProps)app.Field("propertyProps");

@@ -38,7 +38,7 @@ public class RuleTests
             // The name is sent with a '\n' after it.
             Assert.Equal(new byte[] { 3, 0x1D, (byte)'J', (byte)'o', (byte)'y', (byte)'2', (byte)'\n', 0 }, One(5, "Joy2").Take(8));
 
-            app.Drag(ButtonX(4), ButtonY(4), ButtonX(4), ButtonY(4));
+            SelectButton(4);
             Assert.Equal(new byte[] { 3, 0x0C, 0, 80, 0x03, 0xE8, 1, 144, 0, 200 }, One(205, "1000").Take(10));
             // An encoder takes its pair button along, and leaving it releases the pair too.
             string[] modes = app.Text("ModeList").Split(',');
@@ -52,7 +52,7 @@ public class RuleTests
             Assert.Equal(new byte[] { 3, 0x11, 4, 0x01, 0x05 }, One(218, "B").Take(5));
         }
         finally {
-            app.Drag(ButtonX(4), ButtonY(4), ButtonX(4), ButtonY(4));
+            SelectButton(4);
             app.Queued(() =>
             {
                 app.Edit(210, onOff[0]);
@@ -71,14 +71,10 @@ public class RuleTests
         }
     }
 
-    private static int ButtonX(int i)
+    private void SelectButton(int i)
     {
-        return 40 + i % 18 * 36 + 10;
-    }
-
-    private static int ButtonY(int i)
-    {
-        return (int)(40 + 234.8f + i / 18 * 36 + 10);
+        SharpDX.Rectangle square = app.Button(i);
+        app.Drag(square.X + 8, square.Y + 8, square.X + 8, square.Y + 8);
     }
 
     [Fact]
