@@ -315,7 +315,7 @@ public class JobTests
         try {
             app.Rescan("none");
             App.Until(() => app.Status("ERROR").StartsWith("xXx EasyJoy32 搜索失败 : "));
-            Assert.Empty(HID.HidInList);
+            Assert.Equal(0, HID.HidInList.Count);
         }
         finally {
             Environment.SetEnvironmentVariable("EASYJOY32_BOARDS", null);
