@@ -224,14 +224,13 @@ namespace SharpDX.Direct2D1
             System.Drawing.Region old = g.Clip;
             g.SetClip(path, CombineMode.Intersect);
             for (int i = steps; i >= 0; i--) {
-                float t = (float)i / steps;
+                float t = (float)i / steps, scale = t + 0.5f / steps;
                 using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(ToGdi(At(t)))) {
                     if (i == steps) {
                         g.FillPath(brush, path);
                     }
                     else {
-                        g.FillEllipse(brush, Center.X - RadiusX * (t + 0.5f / steps), Center.Y - RadiusY * (t + 0.5f / steps),
-                            2 * RadiusX * (t + 0.5f / steps), 2 * RadiusY * (t + 0.5f / steps));
+                        g.FillEllipse(brush, Center.X - RadiusX * scale, Center.Y - RadiusY * scale, 2 * RadiusX * scale, 2 * RadiusY * scale);
                     }
                 }
             }
