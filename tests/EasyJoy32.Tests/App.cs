@@ -21,6 +21,7 @@ public sealed class App : IDisposable
 
     public readonly string Folder = Path.GetDirectoryName(typeof(App).Assembly.Location);
     public readonly EasyJoy32.EasyJoy32 Form;
+    private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
     private readonly Thread ui;
     private int sets;
 
@@ -85,9 +86,9 @@ public sealed class App : IDisposable
         Type t = o as Type ?? o.GetType();
         object target = o is Type ? null : o;
         for (; t != null; t = t.BaseType) {
-            FieldInfo f = t.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
+            FieldInfo f = t.GetField(name, Any);
             if (f != null) return f.GetValue(target);
-            PropertyInfo p = t.GetProperty(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
+            PropertyInfo p = t.GetProperty(name, Any);
             if (p != null) return p.GetValue(target);
         }
         throw new MissingMemberException(name);
@@ -96,13 +97,13 @@ public sealed class App : IDisposable
     public static void Set(object o, string name, object value)
     {
         Type t = o as Type ?? o.GetType();
-        t.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).SetValue(o is Type ? null : o, value);
+        t.GetField(name, Any).SetValue(o is Type ? null : o, value);
     }
 
     public static object Call(object o, string name, params object[] args)
     {
         Type t = o as Type ?? o.GetType();
-        MethodInfo m = t.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
+        MethodInfo m = t.GetMethods(Any)
             .First(x => x.Name == name && x.GetParameters().Length == args.Length);
         return m.Invoke(o is Type ? null : o, args);
     }
