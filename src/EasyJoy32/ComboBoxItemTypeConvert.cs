@@ -39,11 +39,16 @@ namespace EasyJoy32
 
         public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
         {
-            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+            // A double-click on the row hands back the next standard value, an int key.
+            return sourceType == typeof(string) || sourceType == typeof(int) || base.CanConvertFrom(context, sourceType);
         }
 
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
         {
+            if (value is int && myhash.ContainsKey(value))
+            {
+                return value;
+            }
             if (value is string)
             {
                 foreach (DictionaryEntry entry in myhash)

@@ -110,6 +110,7 @@ public class RuleTests
         Assert.True(convert.GetStandardValuesExclusive(null));
         Assert.Equal(texts[10], convert.ConvertToString(10));
         Assert.Equal(11, convert.ConvertFromString(texts[11]));
+        Assert.Equal(3, convert.ConvertFrom(3));
     }
 
     [Fact]
