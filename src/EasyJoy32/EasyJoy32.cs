@@ -111,10 +111,10 @@ namespace EasyJoy32
             {
                 IntPtr st = m.WParam;
                 int n = st.ToInt32();
-                // A wParam of 7 matches DBT_DEVNODES_CHANGED. On it, the device list is rescanned
-                // and the old error text is cleared. The base WndProc still runs for every
-                // message.
-                if (n == 7)
+                // WM_DEVICECHANGE (0x0219) with a wParam of 7, DBT_DEVNODES_CHANGED: the device
+                // list is rescanned and the old error text is cleared. The base WndProc still runs
+                // for every message.
+                if (m.Msg == 0x0219 && n == 7)
                 {
                     ERROR.Text = "";
                     HID.GetJoy();
@@ -219,7 +219,7 @@ namespace EasyJoy32
                         {
                             // key1 == 0 shows the unregistered text. key2..key4 are shown as a
                             // dotted version triple.
-                            MessageBox.Show("Easy Joy 32 One " + GetLS("LinkOK") + "\n" + GetLS("LinkOK") + " ： " + key2 + "." + key3 + "." + key4 + "\n" + (key1 == 0 ? GetLS("Unregistered") : GetLS("Registered")));
+                            MessageBox.Show("Easy Joy 32 One " + GetLS("LinkOK") + "\n" + GetLS("Version") + " ： " + key2 + "." + key3 + "." + key4 + "\n" + (key1 == 0 ? GetLS("Unregistered") : GetLS("Registered")));
                             ERROR.Text = "";
                             setProperty();
                             // An unregistered board is offered the registration dialog; the key is
@@ -364,7 +364,7 @@ namespace EasyJoy32
                 return;
             }
             Process p = Process.GetCurrentProcess();
-            p.MaxWorkingSet = Process.GetCurrentProcess().MaxWorkingSet;
+            p.MaxWorkingSet = p.MaxWorkingSet;
             p.Dispose();
         }
 
@@ -964,7 +964,7 @@ namespace EasyJoy32
                     PropertyProp p98 = new PropertyProp(113, typeCount + " - " + GetLS("Axis")
                         , false, GetLS("AxisIdentification"), (int)HID.joy.axisList[currentAxis[0]].Identification
                         , typeof(MyComboItemConvert), new MyComboItemConvert(GetLS("IdentificationList"))
-                        , GetLS("AxisMidDZoneDescription"));
+                        , GetLS("AxisIdentificationDescription"));
                     propertyProps.Add(p98);
                 }
                 // The button rows, and the shared pulse, debounce and keyboard rows, appear only

@@ -128,8 +128,10 @@ namespace EasyJoy32
         /// <param name="report">报告</param>
         public static void addReport(Report report) {
             // The list is a FIFO queue. OnHidOut sends the head entry and removes it only after
-            // the write returns.
-            reportList.Add(report);
+            // the write returns, holding the list's lock, so an add waits for that send.
+            lock (reportList) {
+                reportList.Add(report);
+            }
             log.addLog("添加报告 : " + report.reportMode.ToString(), Color.LightGreen);
         }
         #endregion
@@ -191,8 +193,13 @@ namespace EasyJoy32
                                     break;
                                 default:
                                     log.addLog("未知的设备序列号 ： " + inf.SerialNumber, Color.Red);
+                                    htemp.Close();
+                                    htemp.Dispose();
                                     break;
                             }
+                        }
+                        else {
+                            htemp.Dispose();
                         }
                     }
                 }
@@ -200,8 +207,10 @@ namespace EasyJoy32
                 // length, because a single index selects from all three. The queue is cleared so
                 // requests meant for a previous board are not sent to this one.
                 if (JoyList.Count > 0 && JoyList.Count == HidInList.Count && JoyList.Count == HidOutList.Count) {
-                    reportList.Clear();
-                    addReport(new Report(ReportMode.GetInfo));
+                    lock (reportList) {
+                        reportList.Clear();
+                        addReport(new Report(ReportMode.GetInfo));
+                    }
                     log.addLog("O=O EasyJoy32 已连接", Color.LightGreen);
                 }
                 // Raised whether or not a board was found, so the UI can refresh its device count
@@ -266,7 +275,9 @@ namespace EasyJoy32
                 }
                 catch (Exception e) {
                     // Any read error closes every channel, and devReady stays false until a new
-                    // search succeeds.
+                    // search succeeds. An error met once devReady is already false comes from
+                    // channels that another thread or a search is closing, so it is left to that.
+                    if (!devReady) continue;
                     DisposeJoy();
                     message = "EasyJoy32 OnJoy ERROR : " + e.Message;
                     log.addLog("X=X" + message, Color.Red);
@@ -284,10 +295,14 @@ namespace EasyJoy32
                 try {
                     if (!devReady || seleteIndex < 0 || seleteIndex >= HidOutList.Count || reportList.Count <= 0) continue;
                     // RemoveAt runs only after Write returns. If Write throws, the report stays at
-                    // the head of the queue.
-                    byte[] report = reportList[0].getReport();
-                    HidOutList[seleteIndex].Write(report);
-                    reportList.RemoveAt(0);
+                    // the head of the queue. The lock keeps addReport and GetJoy off the queue
+                    // meanwhile.
+                    byte[] report;
+                    lock (reportList) {
+                        report = reportList[0].getReport();
+                        HidOutList[seleteIndex].Write(report);
+                        reportList.RemoveAt(0);
+                    }
                     
                     int i = 0, cnt = report.Length;
                     string s = "";
@@ -299,6 +314,7 @@ namespace EasyJoy32
                     if (reportLog > 6) reportLog = 0;
                 }
                 catch (Exception e) {
+                    if (!devReady) continue;
                     DisposeJoy();
                     message = "EasyJoy32 OnHidOut ERROR : " + e.Message;
                     log.addLog("X=X" + message, Color.Red);
@@ -436,6 +452,7 @@ namespace EasyJoy32
 
                 }
                 catch (Exception e) {
+                    if (!devReady) continue;
                     DisposeJoy();
                     message = "EasyJoy32 OnHidIn ERROR : " + e.Message;
                     log.addLog("X=X" + message, Color.Red);

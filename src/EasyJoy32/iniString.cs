@@ -47,9 +47,11 @@ namespace EasyJoy32
         /// <returns>布尔值</returns>
         public bool ExistINIFile(string path) {
             // The path is appended directly to the current directory, so it needs a leading
-            // separator. OpenOrCreate creates an empty file when none exists, so this returns true
-            // unless opening throws.
-            using (System.IO.FileStream f = System.IO.File.Open(System.Environment.CurrentDirectory + path, System.IO.FileMode.OpenOrCreate)) {
+            // separator. A missing file gives false and is not created.
+            if (!System.IO.File.Exists(System.Environment.CurrentDirectory + path)) {
+                return false;
+            }
+            using (System.IO.FileStream f = System.IO.File.Open(System.Environment.CurrentDirectory + path, System.IO.FileMode.Open)) {
                 if (f != null) {
                     return true;
                 }

@@ -106,6 +106,19 @@ public class JobTests
         Assert.Equal(new byte[] { 3, 5, 2, 9 }, reports[0].Take(4));
         Assert.Equal(new byte[] { 3, 5, 3, 9 }, reports[1].Take(4));
         app.Queued(() => { app.Edit(100, app.Text("OnOff").Split(',')[1]); app.Edit(101, "5"); });
+        // Reports queued for two seconds while the queue is being sent each go out once, in order.
+        var added = new System.Collections.Generic.List<Report>();
+        for (var watch = System.Diagnostics.Stopwatch.StartNew(); watch.ElapsedMilliseconds < 2000; Thread.SpinWait(100000)) {
+            added.Add(new Report(ReportMode.SetOK));
+            HID.addReport(added[added.Count - 1]);
+        }
+        App.Set(typeof(HID), "devReady", false);
+        Thread.Sleep(100);
+        var left = App.Queue.ToList();
+        App.Queue.Clear();
+        App.Set(typeof(HID), "devReady", true);
+        Assert.Equal(added.Skip(added.Count - left.Count), left);
+        app.Settle();
     }
 
     [Fact]
@@ -134,7 +147,7 @@ public class JobTests
     {
         app.Click("toolStripButton1");
         string box = app.CloseMessageBox();
-        Assert.Contains(app.Text("LinkOK") + " ： 1.0.0", box);
+        Assert.Contains(app.Text("Version") + " ： 1.0.0", box);
         Assert.EndsWith(app.Text("Unregistered"), box);
         LicenseKey dialog = app.WaitForm<LicenseKey>();
         try {
