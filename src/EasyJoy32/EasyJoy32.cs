@@ -114,7 +114,7 @@ namespace EasyJoy32
                 // WM_DEVICECHANGE (0x0219) with a wParam of 7, DBT_DEVNODES_CHANGED: the device
                 // list is rescanned and the old error text is cleared. The base WndProc still runs
                 // for every message.
-                if (m.Msg == 0x0219 && n == 7)
+                if (m.Msg == 0x0219 && n == DBT_DEVNODES_CHANGED)
                 {
                     ERROR.Text = "";
                     HID.GetJoy();
@@ -381,30 +381,30 @@ namespace EasyJoy32
                 renderAxisName.RadiusY = 3f;
                 // Axis rows are 25.6 px apart, starting 2 px below top. Axis 3 sits at top + 76.8
                 // + 2.
-                renderAxisName.Rect = new RectangleF(left + 2, index * 25.6f + top + 2, 60f, 21.6f);
+                renderAxisName.Rect = new RectangleF(left + 2, index * Axis.tipH + top + 2, 60f, 21.6f);
                 SceneColorBrush.Color = Color.Gray;
                 ShadowColorBrush.Center = new Vector2(renderAxisName.Rect.X + 12.8f, renderAxisName.Rect.Y + 12.8f);
-                ShadowColorBrush.RadiusX = 64f;
-                ShadowColorBrush.RadiusY = 25.6f;
+                ShadowColorBrush.RadiusX = Axis.tipW;
+                ShadowColorBrush.RadiusY = Axis.tipH;
                 RenderTarget2D.FillRoundedRectangle(renderAxisName, ShadowColorBrush);
                 SceneColorBrush.Color = Color.Black;
                 RenderTarget2D.DrawRoundedRectangle(renderAxisName, SceneColorBrush, 1f);
                 renderAxisName.RadiusX = 2f;
                 renderAxisName.RadiusY = 2f;
-                renderAxisName.Rect = new RectangleF(left + 6, index * 25.6f + top + 4, 52f, 13.6f);
+                renderAxisName.Rect = new RectangleF(left + 6, index * Axis.tipH + top + 4, 52f, 13.6f);
                 SceneColorBrush.Color = Color.Gray;
                 RenderTarget2D.FillRoundedRectangle(renderAxisName, SceneColorBrush);
                 SceneColorBrush.Color = axis.GetColor();
                 // A disabled axis draws only its name plate, with no label, trace or value.
                 if (axis.On != BOOL.关)
                 {
-                    RenderTarget2D.DrawText(GetLS("AxisName" + index), TextFormat, new RectangleF(left, index * 25.6f + top - 2, 64, 25.6f), SceneColorBrush);
+                    RenderTarget2D.DrawText(GetLS("AxisName" + index), TextFormat, new RectangleF(left, index * Axis.tipH + top - 2, Axis.tipW, Axis.tipH), SceneColorBrush);
                 }
                 else
                 {
                     return;
                 }
-                left += 64f;
+                left += Axis.tipW;
                 // The value label and arrow are placed from x1, y1, which are set only for the
                 // last sample.
                 float[] datas = axis.GetSourceData();
@@ -470,19 +470,19 @@ namespace EasyJoy32
                 float top = start.Y + 204.8f + 30f;
                 Button b = HID.joy.buttonList[index];
                 // 18 buttons per row in 36 px cells. Button 20 is row 1, column 2.
-                int w = index / 18;
-                int h = index % 18;
+                int w = index / Button.ColCount;
+                int h = index % Button.ColCount;
                 RoundedRectangle renderButtonBackground = new RoundedRectangle();//圆角矩形  
                 renderButtonBackground.RadiusX = 3f;
                 renderButtonBackground.RadiusY = 3f;
-                renderButtonBackground.Rect = new RectangleF(left + (h * 36f) + 0, top + w * 36f + 0, 36f, 36f);
+                renderButtonBackground.Rect = new RectangleF(left + (h * Button.W) + 0, top + w * Button.H + 0, Button.W, Button.H);
                 SceneColorBrush.Color = Color.DimGray;
                 RenderTarget2D.FillRoundedRectangle(renderButtonBackground, SceneColorBrush);
                 SceneColorBrush.Color = Color.Black;
                 RenderTarget2D.DrawRoundedRectangle(renderButtonBackground, SceneColorBrush, 2f);
                 renderButtonBackground.RadiusX = 2f;
                 renderButtonBackground.RadiusY = 2f;
-                renderButtonBackground.Rect = new RectangleF(left + (h * 36f) + 2, top + w * 36f + 2, 32f, 24f);
+                renderButtonBackground.Rect = new RectangleF(left + (h * Button.W) + 2, top + w * Button.H + 2, 32f, 24f);
                 // A released button (State 0) shows its mode colour, and a pressed one shows red.
                 if (b.State == 0)//反相显示   
                 {
@@ -529,23 +529,23 @@ namespace EasyJoy32
                 renderButtonBackground.RadiusX = 2f;
                 renderButtonBackground.RadiusY = 2f;
                 // The 6 px strip at the cell's bottom shows the button's backlight colour.
-                renderButtonBackground.Rect = new RectangleF(left + (h * 36f) + 2, top + w * 36f + 36f - 8f, 32f, 6f);
+                renderButtonBackground.Rect = new RectangleF(left + (h * Button.W) + 2, top + w * Button.H + Button.H - 8f, 32f, 6f);
                 SceneColorBrush.Color = new Color(b.R, b.G, b.B);
                 RenderTarget2D.FillRoundedRectangle(renderButtonBackground, SceneColorBrush);
                 SceneColorBrush.Color = new Color(0, 0, 0);
                 switch (b.On)
                 {
                     case ButtonType.关闭:
-                        RenderTarget2D.DrawText((index + 1).ToString(), TextFormatMin, new RectangleF(left + (h * 36f) + 4, top + w * 36f + 4, 36f, 36f), SceneColorBrush);
+                        RenderTarget2D.DrawText((index + 1).ToString(), TextFormatMin, new RectangleF(left + (h * Button.W) + 4, top + w * Button.H + 4, Button.W, Button.H), SceneColorBrush);
                         break;
 
                     case ButtonType.手柄:
-                        RenderTarget2D.DrawText((index + 1).ToString(), TextFormatMin, new RectangleF(left + (h * 36f) + 4, top + w * 36f + 4, 36f, 36f), SceneColorBrush);
+                        RenderTarget2D.DrawText((index + 1).ToString(), TextFormatMin, new RectangleF(left + (h * Button.W) + 4, top + w * Button.H + 4, Button.W, Button.H), SceneColorBrush);
                         switch (b.Mode)
                         {
                             default:
                                 // Count is shown 1-based, matching the grid.
-                                RenderTarget2D.DrawText((b.Count + 1).ToString(), TextFormat, new RectangleF(left + (h * 36f), top + w * 36f - 8f, 36f, 36f), SceneColorBrush);
+                                RenderTarget2D.DrawText((b.Count + 1).ToString(), TextFormat, new RectangleF(left + (h * Button.W), top + w * Button.H - 8f, Button.W, Button.H), SceneColorBrush);
                                 break;
                         }
                         break;
@@ -554,7 +554,7 @@ namespace EasyJoy32
                         string t = KeyList.getKey(b.code).getName();
                         // Key names longer than 4 characters use the smaller font so they fit in
                         // the 36 px cell.
-                        RenderTarget2D.DrawText(t, t.Length > 4 ? TextFormatMin : TextFormat, new RectangleF(left + (h * 36f), top + w * 36f - 4f, 36f, 36f), SceneColorBrush);
+                        RenderTarget2D.DrawText(t, t.Length > 4 ? TextFormatMin : TextFormat, new RectangleF(left + (h * Button.W), top + w * Button.H - 4f, Button.W, Button.H), SceneColorBrush);
                         break;
 
                     default:
@@ -582,7 +582,7 @@ namespace EasyJoy32
                 switch (hat.State)
                 {
                     case 0:
-                        vectorHatRadio.Y -= 20;
+                        vectorHatRadio.Y -= Hat.stateRadius;
                         break;
 
                     case 1:
@@ -593,7 +593,7 @@ namespace EasyJoy32
                         break;
 
                     case 2:
-                        vectorHatRadio.X += 20;
+                        vectorHatRadio.X += Hat.stateRadius;
                         break;
 
                     case 3:
@@ -602,7 +602,7 @@ namespace EasyJoy32
                         break;
 
                     case 4:
-                        vectorHatRadio.Y += 20;
+                        vectorHatRadio.Y += Hat.stateRadius;
                         break;
 
                     case 5:
@@ -611,7 +611,7 @@ namespace EasyJoy32
                         break;
 
                     case 6:
-                        vectorHatRadio.X -= 20;
+                        vectorHatRadio.X -= Hat.stateRadius;
                         break;
 
                     case 7:
@@ -628,9 +628,9 @@ namespace EasyJoy32
                 ShadowColorBrush.Center = vectorHatRadio;
                 ShadowColorBrush.RadiusX = 15;
                 ShadowColorBrush.RadiusY = 15;
-                RenderTarget2D.FillEllipse(new Ellipse(vectorHatCorenter, 40, 40), ShadowColorBrush);
+                RenderTarget2D.FillEllipse(new Ellipse(vectorHatCorenter, Hat.Radius, Hat.Radius), ShadowColorBrush);
                 SceneColorBrush.Color = Color.Black;
-                RenderTarget2D.DrawEllipse(new Ellipse(vectorHatCorenter, 40, 40), SceneColorBrush, 2f);
+                RenderTarget2D.DrawEllipse(new Ellipse(vectorHatCorenter, Hat.Radius, Hat.Radius), SceneColorBrush, 2f);
             }
             catch (Exception e)
             {
@@ -1436,7 +1436,7 @@ namespace EasyJoy32
                                     buttonOp = (byte)(button + 1);
                                 }
                                 // 如果是编码器，则另一个按键也added编码器模式
-                                if (xVal1 == 9)
+                                if ((ButtonMode)xVal1 == ButtonMode.编码器)
                                 {
                                     HID.addReport(new Report(ReportMode.ButtonMode, buttonOp, (ButtonMode)xVal1));
                                     HID.joy.buttonList[buttonOp].Mode = (ButtonMode)xVal1;
@@ -1782,7 +1782,7 @@ namespace EasyJoy32
 
         private void toolStripButton4_Click(object sender, EventArgs e)
         {
-            MessageBox.Show(GetLS("Developer")+"：040.BravaNia\nQQ" + GetLS("Group") + "：10000000\n" + GetLS("Version") + " v2.1.2");
+            MessageBox.Show(GetLS("Developer")+"：040.BravaNia\nQQ" + GetLS("Group") + "：10000000\n" + GetLS("Version") + " v" + version);
         }
 
         private void buttonSave_Click(object sender, EventArgs e)

@@ -255,7 +255,7 @@ namespace EasyJoy32
                     joy.axisList[7].AddData((report[32] << 8) + report[31]);
                     // The 128 buttons are packed LSB-first into bytes 1 to 16. Button b is bit b%8
                     // of byte 1+b/8, so button 10 is bit 2 of report[2].
-                    for (int b = 0; b < 128; b++) {
+                    for (int b = 0; b < Joy.maxButton; b++) {
                         //report第几个byte
                         int a = b / 8;
                         //右移几位

@@ -86,11 +86,11 @@ namespace EasyJoy32
             // plus a 30-pixel gap. Each row holds 18 buttons on a 36-pixel pitch, drawn as 32×32
             // squares inset by 2. For example, index 20 falls in row 1, column 2, offset (74, 38)
             // from the grid origin.
-            float y = start.Y + maxAxis * 25.6f + 30;
-            int row = index / 18;
-            int column = index % 18;
+            float y = start.Y + maxAxis * Axis.tipH + 30;
+            int row = index / Button.ColCount;
+            int column = index % Button.ColCount;
 
-            return new Rectangle((int)(x + column * 36 + 2), (int)(y + row * 36 + 2), 32, 32);
+            return new Rectangle((int)(x + column * Button.W + 2), (int)(y + row * Button.H + 2), 32, 32);
         }
         /// <summary>
         /// 获取指定轴的范围
@@ -102,7 +102,7 @@ namespace EasyJoy32
             float y = start.Y;
             // Axis rows are 25.6 apart, the same spacing GetButtonRect uses to find where the grid
             // starts.
-            return new Rectangle((int)(x) + 2, (int)(y + index * 25.6f + 2), 60, 21);
+            return new Rectangle((int)(x) + 2, (int)(y + index * Axis.tipH + 2), 60, 21);
         }
     }
 }

@@ -114,8 +114,8 @@ namespace EasyJoy32
         {
             // Every packet is 35 bytes and unused bytes stay zero. Byte 0 is always 0x03, and byte
             // 1 is the command code.
-            byte[] report = new byte[35];
-            report[0] = 0x03;
+            byte[] report = new byte[HID.reportLength];
+            report[0] = HID.reportIDout;
             // Command codes come only from this switch, not from the enum's positions.
             switch (reportMode)
             {
