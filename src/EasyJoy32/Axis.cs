@@ -54,14 +54,14 @@ namespace EasyJoy32
         /// 构造函数
         /// </summary>
         /// <param name="_name"></param>
-        public Axis(string _name, byte _count)
+        public Axis(string _name, byte _mapping)
         {
             name = _name;
             // The constructor's second argument is stored as the mapping and also chooses the
             // colour below.
-            mapping = _count;
+            mapping = _mapping;
             // 设置Axis颜色
-            switch (_count)
+            switch (_mapping)
             {
                 // Each of the indexes 0 to 9 has a fixed display colour. Any other value falls to
                 // default and leaves the axis black.

@@ -55,9 +55,9 @@ namespace EasyJoy32
         private Panel panel1;
         private PropertyProps propertyProps = new PropertyProps();
         private PropertyGrid propertyGrid1;
-        private PixelFormat P;
-        private HwndRenderTargetProperties H;
-        private RenderTargetProperties R;
+        private PixelFormat pixelFormat;
+        private HwndRenderTargetProperties hwndProperties;
+        private RenderTargetProperties renderProperties;
         public SharpDX.Direct2D1.Factory Factory2D;
         public WindowRenderTarget RenderTarget2D;
         public SharpDX.DirectWrite.Factory FactoryDWrite;
@@ -145,7 +145,7 @@ namespace EasyJoy32
             LL.Items.Clear();
             LanguageString.Clear();
             LanguagePath.Clear();
-            string lauguage = Settings.IniReadValue("Language", SettingPath);
+            string language = Settings.IniReadValue("Language", SettingPath);
             string[] files = Directory.GetFiles(Application.StartupPath);
             int index = 0;
             foreach (string s in files)
@@ -153,17 +153,17 @@ namespace EasyJoy32
                 if (s.Substring(s.LastIndexOf(".")) == ".ini")
                 {
                     string name = s.Substring(s.LastIndexOf(Path.DirectorySeparatorChar));
-                    iniString s1 = new iniString("Language");
-                    string temp1 = s1.IniReadValue("Language", s);
+                    iniString languageString = new iniString("Language");
+                    string languageName = languageString.IniReadValue("Language", s);
                     // Only .ini files with a non-empty Language value count as language files.
                     // Their list positions in LL, LanguageString and LanguagePath must stay
                     // aligned.
-                    if (!temp1.Equals(""))
+                    if (!languageName.Equals(""))
                     {
-                        LL.Items.Add(temp1);
-                        LanguageString.Add(s1);
+                        LL.Items.Add(languageName);
+                        LanguageString.Add(languageString);
                         LanguagePath.Add(s);
-                        if (temp1 == lauguage)
+                        if (languageName == language)
                         {
                             LL.SelectedIndex = index;
                         }
@@ -315,15 +315,15 @@ namespace EasyJoy32
 
         private void initDX2D()
         {
-            P = new PixelFormat(SharpDX.DXGI.Format.B8G8R8A8_UNorm, AlphaMode.Ignore);
+            pixelFormat = new PixelFormat(SharpDX.DXGI.Format.B8G8R8A8_UNorm, AlphaMode.Ignore);
             Factory2D = new SharpDX.Direct2D1.Factory();
             // The render target draws straight into panel1's handle at its current size.
             // panel1_Resize keeps it in step.
-            H.Hwnd = panel1.Handle;
-            H.PixelSize = new Size2(panel1.Width, panel1.Height);
-            H.PresentOptions = PresentOptions.None;
-            R = new RenderTargetProperties(RenderTargetType.Hardware, P, 0, 0, RenderTargetUsage.None, FeatureLevel.Level_DEFAULT);
-            RenderTarget2D = new WindowRenderTarget(Factory2D, R, H);
+            hwndProperties.Hwnd = panel1.Handle;
+            hwndProperties.PixelSize = new Size2(panel1.Width, panel1.Height);
+            hwndProperties.PresentOptions = PresentOptions.None;
+            renderProperties = new RenderTargetProperties(RenderTargetType.Hardware, pixelFormat, 0, 0, RenderTargetUsage.None, FeatureLevel.Level_DEFAULT);
+            RenderTarget2D = new WindowRenderTarget(Factory2D, renderProperties, hwndProperties);
             FactoryDWrite = new SharpDX.DirectWrite.Factory();
             SceneColorBrush = new SolidColorBrush(RenderTarget2D, Color.Green);
             RadialGradientBrushProperties properties = new RadialGradientBrushProperties();
@@ -470,19 +470,19 @@ namespace EasyJoy32
                 float top = start.Y + 204.8f + 30f;
                 Button b = HID.joy.buttonList[index];
                 // 18 buttons per row in 36 px cells. Button 20 is row 1, column 2.
-                int w = index / Button.ColCount;
-                int h = index % Button.ColCount;
+                int row = index / Button.ColCount;
+                int column = index % Button.ColCount;
                 RoundedRectangle renderButtonBackground = new RoundedRectangle();//圆角矩形  
                 renderButtonBackground.RadiusX = 3f;
                 renderButtonBackground.RadiusY = 3f;
-                renderButtonBackground.Rect = new RectangleF(left + (h * Button.W) + 0, top + w * Button.H + 0, Button.W, Button.H);
+                renderButtonBackground.Rect = new RectangleF(left + (column * Button.W) + 0, top + row * Button.H + 0, Button.W, Button.H);
                 SceneColorBrush.Color = Color.DimGray;
                 RenderTarget2D.FillRoundedRectangle(renderButtonBackground, SceneColorBrush);
                 SceneColorBrush.Color = Color.Black;
                 RenderTarget2D.DrawRoundedRectangle(renderButtonBackground, SceneColorBrush, 2f);
                 renderButtonBackground.RadiusX = 2f;
                 renderButtonBackground.RadiusY = 2f;
-                renderButtonBackground.Rect = new RectangleF(left + (h * Button.W) + 2, top + w * Button.H + 2, 32f, 24f);
+                renderButtonBackground.Rect = new RectangleF(left + (column * Button.W) + 2, top + row * Button.H + 2, 32f, 24f);
                 // A released button (State 0) shows its mode colour, and a pressed one shows red.
                 if (b.State == 0)//反相显示   
                 {
@@ -529,23 +529,23 @@ namespace EasyJoy32
                 renderButtonBackground.RadiusX = 2f;
                 renderButtonBackground.RadiusY = 2f;
                 // The 6 px strip at the cell's bottom shows the button's backlight colour.
-                renderButtonBackground.Rect = new RectangleF(left + (h * Button.W) + 2, top + w * Button.H + Button.H - 8f, 32f, 6f);
+                renderButtonBackground.Rect = new RectangleF(left + (column * Button.W) + 2, top + row * Button.H + Button.H - 8f, 32f, 6f);
                 SceneColorBrush.Color = new Color(b.R, b.G, b.B);
                 RenderTarget2D.FillRoundedRectangle(renderButtonBackground, SceneColorBrush);
                 SceneColorBrush.Color = new Color(0, 0, 0);
                 switch (b.On)
                 {
                     case ButtonType.关闭:
-                        RenderTarget2D.DrawText((index + 1).ToString(), TextFormatMin, new RectangleF(left + (h * Button.W) + 4, top + w * Button.H + 4, Button.W, Button.H), SceneColorBrush);
+                        RenderTarget2D.DrawText((index + 1).ToString(), TextFormatMin, new RectangleF(left + (column * Button.W) + 4, top + row * Button.H + 4, Button.W, Button.H), SceneColorBrush);
                         break;
 
                     case ButtonType.手柄:
-                        RenderTarget2D.DrawText((index + 1).ToString(), TextFormatMin, new RectangleF(left + (h * Button.W) + 4, top + w * Button.H + 4, Button.W, Button.H), SceneColorBrush);
+                        RenderTarget2D.DrawText((index + 1).ToString(), TextFormatMin, new RectangleF(left + (column * Button.W) + 4, top + row * Button.H + 4, Button.W, Button.H), SceneColorBrush);
                         switch (b.Mode)
                         {
                             default:
                                 // Count is shown 1-based, matching the grid.
-                                RenderTarget2D.DrawText((b.Count + 1).ToString(), TextFormat, new RectangleF(left + (h * Button.W), top + w * Button.H - 8f, Button.W, Button.H), SceneColorBrush);
+                                RenderTarget2D.DrawText((b.Count + 1).ToString(), TextFormat, new RectangleF(left + (column * Button.W), top + row * Button.H - 8f, Button.W, Button.H), SceneColorBrush);
                                 break;
                         }
                         break;
@@ -554,7 +554,7 @@ namespace EasyJoy32
                         string t = KeyList.getKey(b.code).getName();
                         // Key names longer than 4 characters use the smaller font so they fit in
                         // the 36 px cell.
-                        RenderTarget2D.DrawText(t, t.Length > 4 ? TextFormatMin : TextFormat, new RectangleF(left + (h * Button.W), top + w * Button.H - 4f, Button.W, Button.H), SceneColorBrush);
+                        RenderTarget2D.DrawText(t, t.Length > 4 ? TextFormatMin : TextFormat, new RectangleF(left + (column * Button.W), top + row * Button.H - 4f, Button.W, Button.H), SceneColorBrush);
                         break;
 
                     default:
@@ -577,46 +577,46 @@ namespace EasyJoy32
                 float top = start.Y + 204.8f + 30f + 252 + 30f;
 
                 Hat hat = HID.joy.hatList[index];
-                Vector2 vectorHatCorenter = new Vector2(left, top + 20);
-                Vector2 vectorHatRadio = new Vector2(left, top + 20);
+                Vector2 vectorHatCenter = new Vector2(left, top + 20);
+                Vector2 vectorHatDirection = new Vector2(left, top + 20);
                 switch (hat.State)
                 {
                     case 0:
-                        vectorHatRadio.Y -= Hat.stateRadius;
+                        vectorHatDirection.Y -= Hat.stateRadius;
                         break;
 
                     case 1:
                         // sqrt(200) ≈ 14.14 on both axes puts diagonal positions on the same 20 px
                         // radius as the straight ones.
-                        vectorHatRadio.Y -= (float)Math.Sqrt(200);
-                        vectorHatRadio.X += (float)Math.Sqrt(200);
+                        vectorHatDirection.Y -= (float)Math.Sqrt(200);
+                        vectorHatDirection.X += (float)Math.Sqrt(200);
                         break;
 
                     case 2:
-                        vectorHatRadio.X += Hat.stateRadius;
+                        vectorHatDirection.X += Hat.stateRadius;
                         break;
 
                     case 3:
-                        vectorHatRadio.X += (float)Math.Sqrt(200);
-                        vectorHatRadio.Y += (float)Math.Sqrt(200);
+                        vectorHatDirection.X += (float)Math.Sqrt(200);
+                        vectorHatDirection.Y += (float)Math.Sqrt(200);
                         break;
 
                     case 4:
-                        vectorHatRadio.Y += Hat.stateRadius;
+                        vectorHatDirection.Y += Hat.stateRadius;
                         break;
 
                     case 5:
-                        vectorHatRadio.X -= (float)Math.Sqrt(200);
-                        vectorHatRadio.Y += (float)Math.Sqrt(200);
+                        vectorHatDirection.X -= (float)Math.Sqrt(200);
+                        vectorHatDirection.Y += (float)Math.Sqrt(200);
                         break;
 
                     case 6:
-                        vectorHatRadio.X -= Hat.stateRadius;
+                        vectorHatDirection.X -= Hat.stateRadius;
                         break;
 
                     case 7:
-                        vectorHatRadio.X -= (float)Math.Sqrt(200);
-                        vectorHatRadio.Y -= (float)Math.Sqrt(200);
+                        vectorHatDirection.X -= (float)Math.Sqrt(200);
+                        vectorHatDirection.Y -= (float)Math.Sqrt(200);
                         break;
 
                     // Any state outside 0..7 leaves the highlight at the centre.
@@ -625,12 +625,12 @@ namespace EasyJoy32
                 };
                 // The gradient centre moves toward the hat direction, so the shading shows which
                 // way it points.
-                ShadowColorBrush.Center = vectorHatRadio;
+                ShadowColorBrush.Center = vectorHatDirection;
                 ShadowColorBrush.RadiusX = 15;
                 ShadowColorBrush.RadiusY = 15;
-                RenderTarget2D.FillEllipse(new Ellipse(vectorHatCorenter, Hat.Radius, Hat.Radius), ShadowColorBrush);
+                RenderTarget2D.FillEllipse(new Ellipse(vectorHatCenter, Hat.Radius, Hat.Radius), ShadowColorBrush);
                 SceneColorBrush.Color = Color.Black;
-                RenderTarget2D.DrawEllipse(new Ellipse(vectorHatCorenter, Hat.Radius, Hat.Radius), SceneColorBrush, 2f);
+                RenderTarget2D.DrawEllipse(new Ellipse(vectorHatCenter, Hat.Radius, Hat.Radius), SceneColorBrush, 2f);
             }
             catch (Exception e)
             {
@@ -722,9 +722,9 @@ namespace EasyJoy32
                 }
                 // Selected items get a 2 px red outline grown 1 px on every side of their hit
                 // rectangle.
-                foreach (int array in currentAxis)
+                foreach (int index in currentAxis)
                 {
-                    Rectangle rect = HID.joy.GetAxisRect(start, array);
+                    Rectangle rect = HID.joy.GetAxisRect(start, index);
                     rect.X -= 1;
                     rect.Y -= 1;
                     rect.Width += 2;
@@ -732,9 +732,9 @@ namespace EasyJoy32
                     SceneColorBrush.Color = Color.Red;
                     RenderTarget2D.DrawRectangle(new RectangleF(rect.X, rect.Y, rect.Width, rect.Height), SceneColorBrush, 2f);
                 }
-                 foreach (int array in currentButton)
+                 foreach (int index in currentButton)
                 {
-                    Rectangle rect = HID.joy.GetButtonRect(start, array);
+                    Rectangle rect = HID.joy.GetButtonRect(start, index);
                     rect.X -= 1;
                     rect.Y -= 1;
                     rect.Width += 2;
@@ -797,7 +797,7 @@ namespace EasyJoy32
             posDrag.Y = e.Y;
         }
 
-        private void getKeyList(Rectangle r1)
+        private void selectItems(Rectangle r1)
         {
             currentAxis.Clear();
             currentButton.Clear();
@@ -1083,64 +1083,63 @@ namespace EasyJoy32
 
         private void propertyGrid1_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
         {
-            PropertyDescriptor descriptor = e.ChangedItem.PropertyDescriptor;
-            PropertyPropDescriptor xx = descriptor as PropertyPropDescriptor;
+            PropertyPropDescriptor descriptor = e.ChangedItem.PropertyDescriptor as PropertyPropDescriptor;
             object xVal = e.ChangedItem.Value;//此case中，此对象为set方法的参数  
-            switch (xx.ID)
+            switch (descriptor.ID)
             {
                 case 0:
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
                             // HIDInfo sends button, axis and hat counts together, so the two
                             // unchanged counts come from the stored Joy. The stored field is
                             // updated after the report is queued.
-                            HID.addReport(new Report(ReportMode.HIDInfo, xDriver, HID.joy.currentAxis, HID.joy.currentHat));
-                            HID.joy.currentButton = xDriver;
+                            HID.addReport(new Report(ReportMode.HIDInfo, value, HID.joy.currentAxis, HID.joy.currentHat));
+                            HID.joy.currentButton = value;
                         }
                     }
                     break;
 
                 case 1:
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
-                            HID.addReport(new Report(ReportMode.HIDInfo, HID.joy.currentButton, xDriver, HID.joy.currentHat));
-                            HID.joy.currentAxis = xDriver;
+                            HID.addReport(new Report(ReportMode.HIDInfo, HID.joy.currentButton, value, HID.joy.currentHat));
+                            HID.joy.currentAxis = value;
                         }
                     }
                     break;
 
                 case 2:
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
-                            HID.addReport(new Report(ReportMode.HIDInfo, HID.joy.currentButton, HID.joy.currentAxis, xDriver));
-                            HID.joy.currentHat = xDriver;
+                            HID.addReport(new Report(ReportMode.HIDInfo, HID.joy.currentButton, HID.joy.currentAxis, value));
+                            HID.joy.currentHat = value;
                         }
                     }
                     break;
                 case 3:
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
-                            HID.addReport(new Report(ReportMode.BackLightMode, xDriver));
-                            HID.joy.BLM = (BackLightMode)xDriver;
+                            HID.addReport(new Report(ReportMode.BackLightMode, value));
+                            HID.joy.BLM = (BackLightMode)value;
                         }
                     }
                     break;
 
                 case 4:
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
-                            HID.addReport(new Report(ReportMode.BlackLightBrightness, xDriver));
-                            HID.joy.BackLightBrightness = xDriver;
+                            HID.addReport(new Report(ReportMode.BlackLightBrightness, value));
+                            HID.joy.BackLightBrightness = value;
                         }
                     }
                     break;
@@ -1156,25 +1155,25 @@ namespace EasyJoy32
 
                 case 6:
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
-                            HID.addReport(new Report(ReportMode.ColorOrder, xDriver));
-                            HID.joy.ColorOrder = (RgbOrder)xDriver;
+                            HID.addReport(new Report(ReportMode.ColorOrder, value));
+                            HID.joy.ColorOrder = (RgbOrder)value;
                         }
                     }
                     break;
 
                 case 100://on
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
-                                HID.addReport(new Report(ReportMode.AxisOn, (byte)currentAxis[i], xDriver));
+                                HID.addReport(new Report(ReportMode.AxisOn, (byte)currentAxis[i], value));
                                 // Any nonzero choice enables the axis, and only 0 disables it.
-                                HID.joy.axisList[currentAxis[i]].On = xDriver == 0 ? BOOL.关 : BOOL.开;
+                                HID.joy.axisList[currentAxis[i]].On = value == 0 ? BOOL.关 : BOOL.开;
                             }
                         }
                     }
@@ -1182,13 +1181,13 @@ namespace EasyJoy32
 
                 case 101://优化偏斜
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
-                                HID.addReport(new Report(ReportMode.AxisPC, (byte)currentAxis[i], xDriver));
-                                HID.joy.axisList[currentAxis[i]].maxPC = (byte)xDriver;
+                                HID.addReport(new Report(ReportMode.AxisPC, (byte)currentAxis[i], value));
+                                HID.joy.axisList[currentAxis[i]].maxPC = (byte)value;
                             }
                         }
                     }
@@ -1196,13 +1195,13 @@ namespace EasyJoy32
 
                 case 102://优化超越
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
-                                HID.addReport(new Report(ReportMode.AxisCC, (byte)currentAxis[i], xDriver));
-                                HID.joy.axisList[currentAxis[i]].maxCC = (byte)xDriver;
+                                HID.addReport(new Report(ReportMode.AxisCC, (byte)currentAxis[i], value));
+                                HID.joy.axisList[currentAxis[i]].maxCC = (byte)value;
                             }
                         }
                     }
@@ -1210,13 +1209,13 @@ namespace EasyJoy32
 
                 case 103://优化采样
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
-                                HID.addReport(new Report(ReportMode.AxisCY, (byte)currentAxis[i], xDriver));
-                                HID.joy.axisList[currentAxis[i]].maxCY = (byte)xDriver;
+                                HID.addReport(new Report(ReportMode.AxisCY, (byte)currentAxis[i], value));
+                                HID.joy.axisList[currentAxis[i]].maxCY = (byte)value;
                             }
                         }
                     }
@@ -1224,16 +1223,16 @@ namespace EasyJoy32
 
                 case 104://关联
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
                             // The grid shows mapping as mapping + 1, so one is taken off before
                             // sending. Input 0 is not decremented, so entering 0 or 1 both send 0.
-                            if (xDriver > 0) xDriver--;
+                            if (value > 0) value--;
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
-                                HID.addReport(new Report(ReportMode.AxisMapping, (byte)currentAxis[i], xDriver));
-                                HID.joy.axisList[currentAxis[i]].mapping = (byte)xDriver;
+                                HID.addReport(new Report(ReportMode.AxisMapping, (byte)currentAxis[i], value));
+                                HID.joy.axisList[currentAxis[i]].mapping = (byte)value;
                             }
                         }
                     }
@@ -1241,13 +1240,13 @@ namespace EasyJoy32
 
                 case 105://方向
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
-                                HID.addReport(new Report(ReportMode.AxisReverse, (byte)currentAxis[i], xDriver));
-                                HID.joy.axisList[currentAxis[i]].reverse = xDriver == 0 ? BOOL.关 : BOOL.开;
+                                HID.addReport(new Report(ReportMode.AxisReverse, (byte)currentAxis[i], value));
+                                HID.joy.axisList[currentAxis[i]].reverse = value == 0 ? BOOL.关 : BOOL.开;
                             }
                         }
                     }
@@ -1255,13 +1254,13 @@ namespace EasyJoy32
 
                 case 106://回中
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
-                                HID.addReport(new Report(ReportMode.AxisAutoVlaue, (byte)currentAxis[i], xDriver));
-                                HID.joy.axisList[currentAxis[i]].AutoValue = (AxisAutoType)xDriver;
+                                HID.addReport(new Report(ReportMode.AxisAutoVlaue, (byte)currentAxis[i], value));
+                                HID.joy.axisList[currentAxis[i]].AutoValue = (AxisAutoType)value;
                             }
                         }
                     }
@@ -1269,15 +1268,15 @@ namespace EasyJoy32
 
                 case 107://轴输出最小值
                     {
-                        UInt16 xDriver = 0;
-                        if (UInt16.TryParse(xVal.ToString(), out xDriver))
+                        UInt16 value = 0;
+                        if (UInt16.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
                                 // The 16-bit value is sent high byte first. 1000 (0x03E8) goes out
                                 // as 0x03, 0xE8.
-                                HID.addReport(new Report(ReportMode.AxisMin, (byte)currentAxis[i], (byte)(xDriver >> 8), (byte)xDriver));
-                                HID.joy.axisList[currentAxis[i]].minValue = xDriver;
+                                HID.addReport(new Report(ReportMode.AxisMin, (byte)currentAxis[i], (byte)(value >> 8), (byte)value));
+                                HID.joy.axisList[currentAxis[i]].minValue = value;
                             }
                         }
                     }
@@ -1285,13 +1284,13 @@ namespace EasyJoy32
 
                 case 108://轴输出默认值
                     {
-                        UInt16 xDriver = 0;
-                        if (UInt16.TryParse(xVal.ToString(), out xDriver))
+                        UInt16 value = 0;
+                        if (UInt16.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
-                                HID.addReport(new Report(ReportMode.AxisMid, (byte)currentAxis[i], (byte)(xDriver >> 8), (byte)xDriver));
-                                HID.joy.axisList[currentAxis[i]].midValue = xDriver;
+                                HID.addReport(new Report(ReportMode.AxisMid, (byte)currentAxis[i], (byte)(value >> 8), (byte)value));
+                                HID.joy.axisList[currentAxis[i]].midValue = value;
                             }
                         }
                     }
@@ -1299,13 +1298,13 @@ namespace EasyJoy32
 
                 case 109://轴输出最大值
                     {
-                        UInt16 xDriver = 0;
-                        if (UInt16.TryParse(xVal.ToString(), out xDriver))
+                        UInt16 value = 0;
+                        if (UInt16.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
-                                HID.addReport(new Report(ReportMode.AxisMax, (byte)currentAxis[i], (byte)(xDriver >> 8), (byte)xDriver));
-                                HID.joy.axisList[currentAxis[i]].maxValue = xDriver;
+                                HID.addReport(new Report(ReportMode.AxisMax, (byte)currentAxis[i], (byte)(value >> 8), (byte)value));
+                                HID.joy.axisList[currentAxis[i]].maxValue = value;
                             }
                         }
                     }
@@ -1313,16 +1312,16 @@ namespace EasyJoy32
 
                 case 110://轴输出最小死区
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
                             // The minimum dead zone is capped at 40 before it is sent or stored.
                             // Typing 55 sends 40.
-                            if (xDriver > 40) xDriver = 40;
+                            if (value > 40) value = 40;
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
-                                HID.addReport(new Report(ReportMode.AxisMinDZone, (byte)currentAxis[i], xDriver));
-                                HID.joy.axisList[currentAxis[i]].minDzone = (byte)xDriver;
+                                HID.addReport(new Report(ReportMode.AxisMinDZone, (byte)currentAxis[i], value));
+                                HID.joy.axisList[currentAxis[i]].minDzone = (byte)value;
                             }
                         }
                     }
@@ -1330,15 +1329,15 @@ namespace EasyJoy32
 
                 case 111://轴输出中间死区
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
                             // The middle dead zone is capped at 20.
-                            if (xDriver > 20) xDriver = 20;
+                            if (value > 20) value = 20;
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
-                                HID.addReport(new Report(ReportMode.AxisMidDZone, (byte)currentAxis[i], xDriver));
-                                HID.joy.axisList[currentAxis[i]].midDzone = (byte)xDriver;
+                                HID.addReport(new Report(ReportMode.AxisMidDZone, (byte)currentAxis[i], value));
+                                HID.joy.axisList[currentAxis[i]].midDzone = (byte)value;
                             }
                         }
                     }
@@ -1346,15 +1345,15 @@ namespace EasyJoy32
 
                 case 112://轴输出最大死区
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
                             // The maximum dead zone is capped at 40, like the minimum.
-                            if (xDriver > 40) xDriver = 40;
+                            if (value > 40) value = 40;
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
-                                HID.addReport(new Report(ReportMode.AxisMaxDZone, (byte)currentAxis[i], xDriver));
-                                HID.joy.axisList[currentAxis[i]].maxDzone = (byte)xDriver;
+                                HID.addReport(new Report(ReportMode.AxisMaxDZone, (byte)currentAxis[i], value));
+                                HID.joy.axisList[currentAxis[i]].maxDzone = (byte)value;
                             }
                         }
                     }
@@ -1362,15 +1361,15 @@ namespace EasyJoy32
 
                 case 113://轴输出映射方式
                     {
-                        byte xDriver = 0;
-                        if (Byte.TryParse(xVal.ToString(), out xDriver))
+                        byte value = 0;
+                        if (Byte.TryParse(xVal.ToString(), out value))
                         {
                             // Values above 8 are replaced by 0, not capped, so typing 9 sends 0.
-                            if (xDriver > 8) xDriver = 0;
+                            if (value > 8) value = 0;
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
-                                HID.addReport(new Report(ReportMode.AxisIdentification, (byte)currentAxis[i], xDriver));
-                                HID.joy.axisList[currentAxis[i]].Identification = (AxisIdentification)xDriver;
+                                HID.addReport(new Report(ReportMode.AxisIdentification, (byte)currentAxis[i], value));
+                                HID.joy.axisList[currentAxis[i]].Identification = (AxisIdentification)value;
                             }
                         }
                     }
@@ -1378,13 +1377,13 @@ namespace EasyJoy32
 
                 case 200://按钮开关
                     {
-                        byte xVal1 = 0;
-                        if (byte.TryParse(xVal.ToString(), out xVal1))
+                        byte value = 0;
+                        if (byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentButton.Count; i++)
                             {
-                                HID.addReport(new Report(ReportMode.ButtonOn, (byte)currentButton[i], xVal1));
-                                HID.joy.buttonList[currentButton[i]].On = (ButtonType)xVal1;
+                                HID.addReport(new Report(ReportMode.ButtonOn, (byte)currentButton[i], value));
+                                HID.joy.buttonList[currentButton[i]].On = (ButtonType)value;
                             }
                         }
                     }
@@ -1393,16 +1392,16 @@ namespace EasyJoy32
                 case 201://按钮映射
 
                     {
-                        byte xVal1 = 0;
-                        if (byte.TryParse(xVal.ToString(), out xVal1))
+                        byte value = 0;
+                        if (byte.TryParse(xVal.ToString(), out value))
                         {
                             // Same 1-based display as the mapping: Count + 1 is shown and
                             // decremented here, and 0 stays 0.
-                            if (xVal1 > 0) xVal1--;
+                            if (value > 0) value--;
                             for (int i = 0; i < currentButton.Count; i++)
                             {
-                                HID.addReport(new Report(ReportMode.ButtonIndex, (byte)currentButton[i], xVal1));
-                                HID.joy.buttonList[currentButton[i]].Count = xVal1;
+                                HID.addReport(new Report(ReportMode.ButtonIndex, (byte)currentButton[i], value));
+                                HID.joy.buttonList[currentButton[i]].Count = value;
                             }
                         }
                     }
@@ -1410,18 +1409,18 @@ namespace EasyJoy32
 
                 case 202://按钮工作方式
                     {
-                        byte xVal1 = 0;
-                        if (byte.TryParse(xVal.ToString(), out xVal1))
+                        byte value = 0;
+                        if (byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentButton.Count; i++)
                             {
                                 byte button = (byte)(currentButton[i]);
                                 ButtonMode oldMode = HID.joy.buttonList[button].Mode;
-                                HID.addReport(new Report(ReportMode.ButtonMode, button, (ButtonMode)xVal1));
+                                HID.addReport(new Report(ReportMode.ButtonMode, button, (ButtonMode)value));
                                 // oldMode is captured before the mode is overwritten, so the
                                 // partner check further down can tell when the button is leaving
                                 // mode 编码器, not only entering it.
-                                HID.joy.buttonList[button].Mode = (ButtonMode)xVal1;
+                                HID.joy.buttonList[button].Mode = (ButtonMode)value;
                                 byte buttonOp;
                                 // 将操作反馈给相对应按钮
                                 if (button % 2 == 1)
@@ -1436,16 +1435,16 @@ namespace EasyJoy32
                                     buttonOp = (byte)(button + 1);
                                 }
                                 // 如果是编码器，则另一个按键也added编码器模式
-                                if ((ButtonMode)xVal1 == ButtonMode.编码器)
+                                if ((ButtonMode)value == ButtonMode.编码器)
                                 {
-                                    HID.addReport(new Report(ReportMode.ButtonMode, buttonOp, (ButtonMode)xVal1));
-                                    HID.joy.buttonList[buttonOp].Mode = (ButtonMode)xVal1;
+                                    HID.addReport(new Report(ReportMode.ButtonMode, buttonOp, (ButtonMode)value));
+                                    HID.joy.buttonList[buttonOp].Mode = (ButtonMode)value;
                                 }
                                 // 如果是编码器，则另一个按键也撤销编码器模式
                                 if (oldMode == ButtonMode.编码器)
                                 {
-                                    HID.addReport(new Report(ReportMode.ButtonMode, buttonOp, (ButtonMode)xVal1));
-                                    HID.joy.buttonList[buttonOp].Mode = (ButtonMode)xVal1;
+                                    HID.addReport(new Report(ReportMode.ButtonMode, buttonOp, (ButtonMode)value));
+                                    HID.joy.buttonList[buttonOp].Mode = (ButtonMode)value;
                                 }
                             }
                         }
@@ -1454,24 +1453,24 @@ namespace EasyJoy32
 
                 case 203:
                     {
-                        byte xVal1 = 0;
-                        if (byte.TryParse(xVal.ToString(), out xVal1))
+                        byte value = 0;
+                        if (byte.TryParse(xVal.ToString(), out value))
                         {
-                            HID.addReport(new Report(ReportMode.Debounce, xVal1));
-                            HID.joy.buttonDebounce = xVal1;
+                            HID.addReport(new Report(ReportMode.Debounce, value));
+                            HID.joy.buttonDebounce = value;
                         }
                     }
                     break;
 
                 case 204:
                     {
-                        UInt16 ll11 = 0;
-                        if (UInt16.TryParse(xVal.ToString(), out ll11))
+                        UInt16 value = 0;
+                        if (UInt16.TryParse(xVal.ToString(), out value))
                         {
                             // PulseCount always carries all four 16-bit timing values, so the
                             // field changed here is stored first and the report is built from the
                             // stored fields, each split high byte then low.
-                            HID.joy.PulseTime = ll11;
+                            HID.joy.PulseTime = value;
                             HID.addReport(new Report(ReportMode.PulseCount
                             , High(HID.joy.PulseTime),
                             Low(HID.joy.PulseTime),
@@ -1488,10 +1487,10 @@ namespace EasyJoy32
 
                 case 205:
                     {
-                        UInt16 ll11 = 0;
-                        if (UInt16.TryParse(xVal.ToString(), out ll11))
+                        UInt16 value = 0;
+                        if (UInt16.TryParse(xVal.ToString(), out value))
                         {
-                            HID.joy.PulseLow = ll11;
+                            HID.joy.PulseLow = value;
                             HID.addReport(new Report(ReportMode.PulseCount
                             , High(HID.joy.PulseTime),
                             Low(HID.joy.PulseTime),
@@ -1508,10 +1507,10 @@ namespace EasyJoy32
 
                 case 206:
                     {
-                        UInt16 ll11 = 0;
-                        if (UInt16.TryParse(xVal.ToString(), out ll11))
+                        UInt16 value = 0;
+                        if (UInt16.TryParse(xVal.ToString(), out value))
                         {
-                            HID.joy.PulseMid = ll11;
+                            HID.joy.PulseMid = value;
                             HID.addReport(new Report(ReportMode.PulseCount
                             , High(HID.joy.PulseTime),
                             Low(HID.joy.PulseTime),
@@ -1528,10 +1527,10 @@ namespace EasyJoy32
 
                 case 207:
                     {
-                        UInt16 ll11 = 0;
-                        if (UInt16.TryParse(xVal.ToString(), out ll11))
+                        UInt16 value = 0;
+                        if (UInt16.TryParse(xVal.ToString(), out value))
                         {
-                            HID.joy.PulseHigh = ll11;
+                            HID.joy.PulseHigh = value;
                             HID.addReport(new Report(ReportMode.PulseCount
                             , High(HID.joy.PulseTime),
                             Low(HID.joy.PulseTime),
@@ -1550,40 +1549,40 @@ namespace EasyJoy32
                     {
                         // The value from the grid is cast straight to Color, because the
                         // LightColor row is declared as System.Drawing.Color in setProperty.
-                        System.Drawing.Color ll = (System.Drawing.Color)xVal;
+                        System.Drawing.Color color = (System.Drawing.Color)xVal;
                         for (int i = 0; i < currentButton.Count; i++)
                         {
                             HID.addReport(new Report(ReportMode.BackLight, (byte)currentButton[i],
-                                ll.R, ll.G, ll.B));
-                            HID.joy.buttonList[currentButton[i]].R = ll.R;
-                            HID.joy.buttonList[currentButton[i]].G = ll.G;
-                            HID.joy.buttonList[currentButton[i]].B = ll.B;
+                                color.R, color.G, color.B));
+                            HID.joy.buttonList[currentButton[i]].R = color.R;
+                            HID.joy.buttonList[currentButton[i]].G = color.G;
+                            HID.joy.buttonList[currentButton[i]].B = color.B;
                         }
                     }
                     break;
 
                 case 209://键盘开关
                     {
-                        byte xVal1 = 0;
-                        if (byte.TryParse(xVal.ToString(), out xVal1))
+                        byte value = 0;
+                        if (byte.TryParse(xVal.ToString(), out value))
                         {
-                            HID.addReport(new Report(ReportMode.KeyBoardOn, xVal1));
-                            HID.joy.KeyBoardSwitch = (BOOL)xVal1;
+                            HID.addReport(new Report(ReportMode.KeyBoardOn, value));
+                            HID.joy.KeyBoardSwitch = (BOOL)value;
                         }
                     }
                     break;
 
                 case 210://键盘开关      修改左Ctrl 0001
                     {
-                        byte xVal1 = 0;
-                        if (byte.TryParse(xVal.ToString(), out xVal1))
+                        byte value = 0;
+                        if (byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentButton.Count; i++)
                             {
                                 byte button = (byte)(currentButton[i]);
                                 // fun and code are read only after the flag is assigned, so the
                                 // report carries the button's state after this change.
-                                HID.joy.buttonList[button].L_Ctrl = (BOOL)xVal1;
+                                HID.joy.buttonList[button].L_Ctrl = (BOOL)value;
                                 HID.addReport(new Report(ReportMode.SetKeyBoard, button, HID.joy.buttonList[button].fun,
                                     HID.joy.buttonList[button].code));
                             }
@@ -1593,13 +1592,13 @@ namespace EasyJoy32
 
                 case 211://键盘开关       修改左Shift 0010
                     {
-                        byte xVal1 = 0;
-                        if (byte.TryParse(xVal.ToString(), out xVal1))
+                        byte value = 0;
+                        if (byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentButton.Count; i++)
                             {
                                 byte button = (byte)(currentButton[i]);
-                                HID.joy.buttonList[button].L_Shift = (BOOL)xVal1;
+                                HID.joy.buttonList[button].L_Shift = (BOOL)value;
                                 HID.addReport(new Report(ReportMode.SetKeyBoard, button, HID.joy.buttonList[button].fun,
                                   HID.joy.buttonList[button].code));
                             }
@@ -1609,13 +1608,13 @@ namespace EasyJoy32
 
                 case 212://键盘开关      修改左Alt 0100
                     {
-                        byte xVal1 = 0;
-                        if (byte.TryParse(xVal.ToString(), out xVal1))
+                        byte value = 0;
+                        if (byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentButton.Count; i++)
                             {
                                 byte button = (byte)(currentButton[i]);
-                                HID.joy.buttonList[button].L_Alt = (BOOL)xVal1;
+                                HID.joy.buttonList[button].L_Alt = (BOOL)value;
                                 HID.addReport(new Report(ReportMode.SetKeyBoard, button, HID.joy.buttonList[button].fun,
                                      HID.joy.buttonList[button].code));
                             }
@@ -1625,13 +1624,13 @@ namespace EasyJoy32
 
                 case 213://键盘开关        修改左Win  1000
                     {
-                        byte xVal1 = 0;
-                        if (byte.TryParse(xVal.ToString(), out xVal1))
+                        byte value = 0;
+                        if (byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentButton.Count; i++)
                             {
                                 byte button = (byte)(currentButton[i]);
-                                HID.joy.buttonList[button].L_Win = (BOOL)xVal1;
+                                HID.joy.buttonList[button].L_Win = (BOOL)value;
                                 HID.addReport(new Report(ReportMode.SetKeyBoard, button, HID.joy.buttonList[button].fun,
                                   HID.joy.buttonList[button].code));
                             }
@@ -1641,13 +1640,13 @@ namespace EasyJoy32
 
                 case 214://键盘开关          修改右Ctrl  0001 0000
                     {
-                        byte xVal1 = 0;
-                        if (byte.TryParse(xVal.ToString(), out xVal1))
+                        byte value = 0;
+                        if (byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentButton.Count; i++)
                             {
                                 byte button = (byte)(currentButton[i]);
-                                HID.joy.buttonList[button].R_Ctrl = (BOOL)xVal1;
+                                HID.joy.buttonList[button].R_Ctrl = (BOOL)value;
                                 HID.addReport(new Report(ReportMode.SetKeyBoard, button, HID.joy.buttonList[button].fun,
                                    HID.joy.buttonList[button].code));
                             }
@@ -1657,13 +1656,13 @@ namespace EasyJoy32
 
                 case 215://键盘开关           修改右Shift 0010 0000
                     {
-                        byte xVal1 = 0;
-                        if (byte.TryParse(xVal.ToString(), out xVal1))
+                        byte value = 0;
+                        if (byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentButton.Count; i++)
                             {
                                 byte button = (byte)(currentButton[i]);
-                                HID.joy.buttonList[button].R_Shift = (BOOL)xVal1;
+                                HID.joy.buttonList[button].R_Shift = (BOOL)value;
                                 HID.addReport(new Report(ReportMode.SetKeyBoard, button, HID.joy.buttonList[button].fun,
                                    HID.joy.buttonList[button].code));
                             }
@@ -1673,13 +1672,13 @@ namespace EasyJoy32
 
                 case 216://键盘开关         修改右Alt 0100 0000
                     {
-                        byte xVal1 = 0;
-                        if (byte.TryParse(xVal.ToString(), out xVal1))
+                        byte value = 0;
+                        if (byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentButton.Count; i++)
                             {
                                 byte button = (byte)(currentButton[i]);
-                                HID.joy.buttonList[button].R_Alt = (BOOL)xVal1;
+                                HID.joy.buttonList[button].R_Alt = (BOOL)value;
                                 HID.addReport(new Report(ReportMode.SetKeyBoard, button, HID.joy.buttonList[button].fun,
                                      HID.joy.buttonList[button].code));
                             }
@@ -1690,13 +1689,13 @@ namespace EasyJoy32
                 case 217:
 
                     {
-                        byte xVal1 = 0;
-                        if (byte.TryParse(xVal.ToString(), out xVal1))
+                        byte value = 0;
+                        if (byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentButton.Count; i++)
                             {
                                 byte button = (byte)(currentButton[i]);
-                                HID.joy.buttonList[button].R_Win = (BOOL)xVal1;
+                                HID.joy.buttonList[button].R_Win = (BOOL)value;
                                 HID.addReport(new Report(ReportMode.SetKeyBoard, button, HID.joy.buttonList[button].fun,
                                      HID.joy.buttonList[button].code));
                             }
@@ -1726,14 +1725,14 @@ namespace EasyJoy32
                 case 219:
                     //灯光关联按钮
                     {
-                        byte xVal1 = 0;
-                        if (byte.TryParse(xVal.ToString(), out xVal1))
+                        byte value = 0;
+                        if (byte.TryParse(xVal.ToString(), out value))
                         {
                             for (int i = 0; i < currentButton.Count; i++)
                             {
                                 byte button = (byte)(currentButton[i]);
-                                HID.joy.buttonList[button].lightLink = (LightLinkType)xVal1;
-                                HID.addReport(new Report(ReportMode.LightLink, (byte)currentButton[i], xVal1));
+                                HID.joy.buttonList[button].lightLink = (LightLinkType)value;
+                                HID.addReport(new Report(ReportMode.LightLink, (byte)currentButton[i], value));
                             }
                         }
                     }
@@ -1742,7 +1741,7 @@ namespace EasyJoy32
                 default:
                     // An ID with no case is only shown as a number box. It is still followed by
                     // SetOK below.
-                    int tmp = xx.ID;
+                    int tmp = descriptor.ID;
                     MessageBox.Show(tmp.ToString());
                     break;
             }
@@ -1859,16 +1858,16 @@ namespace EasyJoy32
         {
             try
             {
-                SaveFileDialog open = new SaveFileDialog();
-                open.Filter = "EJoy|*.ejoy";
-                if (open.ShowDialog() == DialogResult.OK)
+                SaveFileDialog dialog = new SaveFileDialog();
+                dialog.Filter = "EJoy|*.ejoy";
+                if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    using (System.IO.FileStream s = new System.IO.FileStream(open.FileName, System.IO.FileMode.Create))
+                    using (System.IO.FileStream s = new System.IO.FileStream(dialog.FileName, System.IO.FileMode.Create))
                     {
                         // Export writes HID.joy with BinaryFormatter, the same format the import
                         // reads back.
-                        BinaryFormatter saveTemp = new BinaryFormatter();
-                        saveTemp.Serialize(s, HID.joy);
+                        BinaryFormatter formatter = new BinaryFormatter();
+                        formatter.Serialize(s, HID.joy);
                         s.Dispose();
                     }
                 }
@@ -1889,12 +1888,12 @@ namespace EasyJoy32
                 {
                     using (System.IO.FileStream s = new System.IO.FileStream(open.FileName, System.IO.FileMode.Open))
                     {
-                        BinaryFormatter saveTemp = new BinaryFormatter();
-                        saveTemp.Binder = new JoyBinder();
+                        BinaryFormatter formatter = new BinaryFormatter();
+                        formatter.Binder = new JoyBinder();
                         // Loading replaces the whole in-memory Joy. UpdateEjoy then resends every
                         // setting to the device, and ReSetLanguage rebuilds the grid from the new
                         // object.
-                        HID.joy = saveTemp.Deserialize(s) as Joy;
+                        HID.joy = formatter.Deserialize(s) as Joy;
                         s.Dispose();
                         UpdateEjoy();
                         ReSetLanguage();
@@ -1965,7 +1964,7 @@ namespace EasyJoy32
                 r1.Y = posDown.Y;
                 r1.Height = e.Y - posDown.Y;
             }
-            getKeyList(r1);
+            selectItems(r1);
             setProperty();
             clickDown = false;
         }
