@@ -201,12 +201,12 @@ namespace EasyJoy32
                             if (HID.HidOutList.Count <= 0)
                             {
                                 joyList.SelectedIndex = -1;
-                                HID.seleteIndex = -1;
+                                HID.selectedIndex = -1;
                             }
                             else
                             {
                                 joyList.SelectedIndex = 0;
-                                HID.seleteIndex = 0;
+                                HID.selectedIndex = 0;
                             }
                         }
                         break;
@@ -776,11 +776,11 @@ namespace EasyJoy32
 
         private void joyList_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Indices outside the device list are ignored, so seleteIndex only changes for a
+            // Indices outside the device list are ignored, so selectedIndex only changes for a
             // device that exists.
             if (joyList.SelectedIndex >= 0 && joyList.SelectedIndex < HID.HidOutList.Count)
             {
-                HID.seleteIndex = joyList.SelectedIndex;
+                HID.selectedIndex = joyList.SelectedIndex;
             }
         }
 
@@ -803,7 +803,7 @@ namespace EasyJoy32
             currentButton.Clear();
             // Without a valid selected device nothing is selected, and both lists stay empty after
             // the Clear above.
-            if (HID.seleteIndex >= 0 && HID.seleteIndex < HID.HidOutList.Count)
+            if (HID.selectedIndex >= 0 && HID.selectedIndex < HID.HidOutList.Count)
             {
                 Rectangle r2 = new Rectangle();
                 for (int i = 0; i < HID.joy.axisList.Count; i++)

@@ -47,7 +47,7 @@ namespace EasyJoy32
         /// range sets devReady, which lets all three polling threads run. Any other value,
         /// including -1, clears devReady and idles them, but the value is still stored.
         /// </summary>
-        public static int seleteIndex {
+        public static int selectedIndex {
             get {
                 return Index;
             }
@@ -238,9 +238,9 @@ namespace EasyJoy32
             while (true) {
                 Thread.Sleep(joyTime);
                 try {
-                    if (!devReady || seleteIndex < 0 || seleteIndex >= JoyList.Count) continue;
+                    if (!devReady || selectedIndex < 0 || selectedIndex >= JoyList.Count) continue;
                     byte[] report = new byte[reportLength];
-                    JoyList[seleteIndex].Read(report);
+                    JoyList[selectedIndex].Read(report);
                     // Report ID 1 is the joystick state report. Any other ID read on this channel
                     // is ignored.
                     if (report[0] != 1) continue;
@@ -293,14 +293,14 @@ namespace EasyJoy32
             while (true) {
                 Thread.Sleep(outTime);
                 try {
-                    if (!devReady || seleteIndex < 0 || seleteIndex >= HidOutList.Count || reportList.Count <= 0) continue;
+                    if (!devReady || selectedIndex < 0 || selectedIndex >= HidOutList.Count || reportList.Count <= 0) continue;
                     // RemoveAt runs only after Write returns. If Write throws, the report stays at
                     // the head of the queue. The lock keeps addReport and GetJoy off the queue
                     // meanwhile.
                     byte[] report;
                     lock (reportList) {
                         report = reportList[0].getReport();
-                        HidOutList[seleteIndex].Write(report);
+                        HidOutList[selectedIndex].Write(report);
                         reportList.RemoveAt(0);
                     }
                     
@@ -332,9 +332,9 @@ namespace EasyJoy32
             while (true) {
                 Thread.Sleep(inTime);
                 try {
-                    if (!devReady || seleteIndex < 0 || seleteIndex >= HidInList.Count) continue;
+                    if (!devReady || selectedIndex < 0 || selectedIndex >= HidInList.Count) continue;
                     byte[] report = new byte[reportLength];
-                    HidInList[seleteIndex].Read(report);
+                    HidInList[selectedIndex].Read(report);
                     int i = 0, cnt = report.Length;
                     // Only input-channel reports are handled. report[1] carries the ReportMode
                     // code, and the payload starts at report[2].

@@ -174,7 +174,7 @@ public sealed class App : IDisposable
     /// </summary>
     public void Settle()
     {
-        Until(() => Ui(() => Combo("joyList").Items.Count == 1) && HID.seleteIndex == 0 && HID.HidOutList.Count == 1);
+        Until(() => Ui(() => Combo("joyList").Items.Count == 1) && HID.selectedIndex == 0 && HID.HidOutList.Count == 1);
         int before = sets;
         HID.addReport(new Report(ReportMode.SetOK));
         Until(() => sets > before);

@@ -31,7 +31,7 @@ public class JobTests
         Assert.Equal(saved, app.Ui(() => app.Combo("LL").SelectedItem));
         Assert.Equal(new object[] { "Easy Joy 32 One No. 0" }, app.Ui(() => app.Combo("joyList").Items.Cast<object>().ToArray()));
         Assert.Equal(0, app.Ui(() => app.Combo("joyList").SelectedIndex));
-        Assert.Equal(0, HID.seleteIndex);
+        Assert.Equal(0, HID.selectedIndex);
         // GetInfo was answered: the board's calibration replaced Joy's own defaults.
         Assert.Equal(4095, HID.joy.axisList[7].maxValue);
         Assert.Equal(0, HID.joy.axisList[7].minValue);
@@ -201,7 +201,7 @@ public class JobTests
         try {
             app.Rescan("0");
             App.Until(() => app.Ui(() => app.Combo("joyList").Items.Count == 0));
-            Assert.Equal(-1, HID.seleteIndex);
+            Assert.Equal(-1, HID.selectedIndex);
             Assert.Empty(HID.HidOutList);
             int queued = App.Queue.Count;
             app.Click("toolStripButton3");
@@ -226,7 +226,7 @@ public class JobTests
             app.Click("toolStripButton3");
             App.Until(() => HID.joy.buttonDebounce == 7);
             app.Ui(() => app.Combo("joyList").SelectedIndex = 1);
-            Assert.Equal(1, HID.seleteIndex);
+            Assert.Equal(1, HID.selectedIndex);
             App.Until(() => HID.joy.buttonDebounce == 3);
             app.Ui(() => app.Combo("joyList").SelectedIndex = 0);
             App.Until(() => HID.joy.buttonDebounce == 7);
@@ -324,7 +324,7 @@ public class JobTests
         var joy = HID.JoyList[0];
         joy.Close();
         App.Until(() => app.Status("ERROR").StartsWith("EasyJoy32 OnJoy ERROR : "));
-        App.Until(() => HID.JoyList.Count == 1 && HID.JoyList[0] != joy && HID.seleteIndex == 0);
+        App.Until(() => HID.JoyList.Count == 1 && HID.JoyList[0] != joy && HID.selectedIndex == 0);
         try {
             app.Rescan("none");
             App.Until(() => app.Status("ERROR").StartsWith("xXx EasyJoy32 搜索失败 : "));
