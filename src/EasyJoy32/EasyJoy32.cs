@@ -109,8 +109,7 @@ namespace EasyJoy32
         {
             try
             {
-                IntPtr st = m.WParam;
-                int n = st.ToInt32();
+                int n = m.WParam.ToInt32();
                 // WM_DEVICECHANGE (0x0219) with a wParam of 7, DBT_DEVNODES_CHANGED: the device
                 // list is rescanned and the old error text is cleared. The base WndProc still runs
                 // for every message.
@@ -152,7 +151,6 @@ namespace EasyJoy32
             {
                 if (s.Substring(s.LastIndexOf(".")) == ".ini")
                 {
-                    string name = s.Substring(s.LastIndexOf(Path.DirectorySeparatorChar));
                     iniString languageString = new iniString("Language");
                     string languageName = languageString.IniReadValue("Language", s);
                     // Only .ini files with a non-empty Language value count as language files.
@@ -1187,7 +1185,7 @@ namespace EasyJoy32
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
                                 HID.addReport(new Report(ReportMode.AxisPC, (byte)currentAxis[i], value));
-                                HID.joy.axisList[currentAxis[i]].maxPC = (byte)value;
+                                HID.joy.axisList[currentAxis[i]].maxPC = value;
                             }
                         }
                     }
@@ -1201,7 +1199,7 @@ namespace EasyJoy32
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
                                 HID.addReport(new Report(ReportMode.AxisCC, (byte)currentAxis[i], value));
-                                HID.joy.axisList[currentAxis[i]].maxCC = (byte)value;
+                                HID.joy.axisList[currentAxis[i]].maxCC = value;
                             }
                         }
                     }
@@ -1215,7 +1213,7 @@ namespace EasyJoy32
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
                                 HID.addReport(new Report(ReportMode.AxisCY, (byte)currentAxis[i], value));
-                                HID.joy.axisList[currentAxis[i]].maxCY = (byte)value;
+                                HID.joy.axisList[currentAxis[i]].maxCY = value;
                             }
                         }
                     }
@@ -1232,7 +1230,7 @@ namespace EasyJoy32
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
                                 HID.addReport(new Report(ReportMode.AxisMapping, (byte)currentAxis[i], value));
-                                HID.joy.axisList[currentAxis[i]].mapping = (byte)value;
+                                HID.joy.axisList[currentAxis[i]].mapping = value;
                             }
                         }
                     }
@@ -1321,7 +1319,7 @@ namespace EasyJoy32
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
                                 HID.addReport(new Report(ReportMode.AxisMinDZone, (byte)currentAxis[i], value));
-                                HID.joy.axisList[currentAxis[i]].minDzone = (byte)value;
+                                HID.joy.axisList[currentAxis[i]].minDzone = value;
                             }
                         }
                     }
@@ -1337,7 +1335,7 @@ namespace EasyJoy32
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
                                 HID.addReport(new Report(ReportMode.AxisMidDZone, (byte)currentAxis[i], value));
-                                HID.joy.axisList[currentAxis[i]].midDzone = (byte)value;
+                                HID.joy.axisList[currentAxis[i]].midDzone = value;
                             }
                         }
                     }
@@ -1353,7 +1351,7 @@ namespace EasyJoy32
                             for (int i = 0; i < currentAxis.Count; i++)
                             {
                                 HID.addReport(new Report(ReportMode.AxisMaxDZone, (byte)currentAxis[i], value));
-                                HID.joy.axisList[currentAxis[i]].maxDzone = (byte)value;
+                                HID.joy.axisList[currentAxis[i]].maxDzone = value;
                             }
                         }
                     }
@@ -1741,8 +1739,7 @@ namespace EasyJoy32
                 default:
                     // An ID with no case is only shown as a number box. It is still followed by
                     // SetOK below.
-                    int tmp = descriptor.ID;
-                    MessageBox.Show(tmp.ToString());
+                    MessageBox.Show(descriptor.ID.ToString());
                     break;
             }
             // SetOK is queued after every edit, including an unknown ID or a value that failed to
@@ -1818,9 +1815,9 @@ namespace EasyJoy32
                 HID.addReport(new Report(ReportMode.AxisMin, (byte)i, (byte)(HID.joy.axisList[i].minValue >> 8), (byte)HID.joy.axisList[i].minValue));
                 HID.addReport(new Report(ReportMode.AxisMid, (byte)i, (byte)(HID.joy.axisList[i].midValue >> 8), (byte)HID.joy.axisList[i].midValue));
                 HID.addReport(new Report(ReportMode.AxisMax, (byte)i, (byte)(HID.joy.axisList[i].maxValue >> 8), (byte)HID.joy.axisList[i].maxValue));
-                HID.addReport(new Report(ReportMode.AxisMinDZone, (byte)i, (byte)HID.joy.axisList[i].minDzone));
-                HID.addReport(new Report(ReportMode.AxisMidDZone, (byte)i, (byte)HID.joy.axisList[i].midDzone));
-                HID.addReport(new Report(ReportMode.AxisMaxDZone, (byte)i, (byte)HID.joy.axisList[i].maxDzone));
+                HID.addReport(new Report(ReportMode.AxisMinDZone, (byte)i, HID.joy.axisList[i].minDzone));
+                HID.addReport(new Report(ReportMode.AxisMidDZone, (byte)i, HID.joy.axisList[i].midDzone));
+                HID.addReport(new Report(ReportMode.AxisMaxDZone, (byte)i, HID.joy.axisList[i].maxDzone));
                 HID.addReport(new Report(ReportMode.AxisIdentification, (byte)i, (byte)HID.joy.axisList[i].Identification));
             }
 

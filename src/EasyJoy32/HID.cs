@@ -303,10 +303,9 @@ namespace EasyJoy32
                         HidOutList[selectedIndex].Write(report);
                         reportList.RemoveAt(0);
                     }
-                    
-                    int i = 0, cnt = report.Length;
+
                     string s = "";
-                    for (; i < cnt; i++) s += report[i].ToString("X2") + ", ";
+                    for (int i = 0; i < report.Length; i++) s += report[i].ToString("X2") + ", ";
                     log.addLog("<<<EasyJoy32 发送 : " + s, Color.LightGreen);
                     // The counter sent with "Report" cycles through 0 to 6. The current value is
                     // passed, then incremented, and reset once it passes 6.
@@ -335,7 +334,6 @@ namespace EasyJoy32
                     if (!devReady || selectedIndex < 0 || selectedIndex >= HidInList.Count) continue;
                     byte[] report = new byte[reportLength];
                     HidInList[selectedIndex].Read(report);
-                    int i = 0, cnt = report.Length;
                     // Only input-channel reports are handled. report[1] carries the ReportMode
                     // code, and the payload starts at report[2].
                     if (report[0] != reportIDin) continue;
@@ -447,7 +445,7 @@ namespace EasyJoy32
                     // Every report that carries this channel's ID is logged as hex, including
                     // modes not handled above.
                     string s = "";
-                    for (; i < cnt; i++) s += report[i].ToString("X2") + ", ";
+                    for (int i = 0; i < report.Length; i++) s += report[i].ToString("X2") + ", ";
                     log.addLog(">>>EasyJoy32 Hid 接收 : " + s, Color.LightGreen);
 
                 }

@@ -37,7 +37,7 @@ namespace EasyJoy32
             // cut to 499.
             StringBuilder temp = new StringBuilder(500);
             // A missing key or file yields the "" default.
-            int i = GetPrivateProfileString(Section, Key, "", temp, 500, path);//Get
+            GetPrivateProfileString(Section, Key, "", temp, 500, path);
             return temp.ToString();
         }
         /// <summary>
