@@ -5,8 +5,8 @@ using EasyJoy32;
 using Xunit;
 
 /// <summary>
-/// The rules that the jobs rest on: the grid's edits, the settings that are resent, the combo
-/// rows' conversion, the INI files and the axis history.
+/// The rules that the program's work rests on: the grid's edits, the settings that are resent,
+/// the combo rows' conversion, the INI files and the axis history.
 /// </summary>
 [Collection("App")]
 public class RuleTests

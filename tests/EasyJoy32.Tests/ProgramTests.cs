@@ -8,14 +8,14 @@ using EasyJoy32;
 using Xunit;
 
 /// <summary>
-/// One test for each job of the program, run on the started program with the stand-in board.
+/// One test for each thing the program does, run on the started program with the stand-in board.
 /// </summary>
 [Collection("App")]
-public class JobTests
+public class ProgramTests
 {
     private readonly App app;
 
-    public JobTests(App _app)
+    public ProgramTests(App _app)
     {
         app = _app;
     }
