@@ -1791,7 +1791,7 @@ namespace EasyJoy32
             HID.addReport(new Report(ReportMode.GetInfo));
         }
 
-        private void toolStripComboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void LL_SelectedIndexChanged(object sender, EventArgs e)
         {
             Settings.IniWriteValue("Language", LL.Items[LL.SelectedIndex].ToString(), SettingPath);
             ReSetLanguage();
@@ -2146,7 +2146,7 @@ namespace EasyJoy32
             this.LL.FlatStyle = System.Windows.Forms.FlatStyle.System;
             this.LL.Name = "LL";
             this.LL.Size = new System.Drawing.Size(121, 25);
-            this.LL.SelectedIndexChanged += new System.EventHandler(this.toolStripComboBox1_SelectedIndexChanged);
+            this.LL.SelectedIndexChanged += new System.EventHandler(this.LL_SelectedIndexChanged);
             // 
             // statusStrip1
             // 

@@ -179,27 +179,27 @@ namespace EasyJoy32
                     // One board shows up as three HID interfaces with the same VID/PID. Their
                     // serial-number strings tell the joystick, input and output channels apart.
                     if (inf.Vid == 255 && inf.Pid == 322) {
-                        HIDDev htemp = new HIDDev();
-                        if (htemp.Open(inf)) {
+                        HIDDev device = new HIDDev();
+                        if (device.Open(inf)) {
                             switch (inf.SerialNumber) {
                                 case "Joy":
-                                    JoyList.Add(htemp);
+                                    JoyList.Add(device);
                                     break;
                                 case "Hid in":
-                                    HidInList.Add(htemp);
+                                    HidInList.Add(device);
                                     break;
                                 case "Hid out":
-                                    HidOutList.Add(htemp);
+                                    HidOutList.Add(device);
                                     break;
                                 default:
                                     log.addLog("未知的设备序列号 ： " + inf.SerialNumber, Color.Red);
-                                    htemp.Close();
-                                    htemp.Dispose();
+                                    device.Close();
+                                    device.Dispose();
                                     break;
                             }
                         }
                         else {
-                            htemp.Dispose();
+                            device.Dispose();
                         }
                     }
                 }

@@ -44,7 +44,7 @@ namespace EasyJoy32
                 richTextBox1.ScrollToCaret();
             }));
         }
-        public void updataLinkInfo(String log)
+        public void updateLinkInfo(String log)
         {
             // This writes straight to the control, so it must be called on the UI thread, and it
             // ignores the test flag.
