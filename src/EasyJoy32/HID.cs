@@ -303,7 +303,7 @@ namespace EasyJoy32
                         HidOutList[selectedIndex].Write(report);
                         reportList.RemoveAt(0);
                     }
-
+                    
                     string s = "";
                     for (int i = 0; i < report.Length; i++) s += report[i].ToString("X2") + ", ";
                     log.addLog("<<<EasyJoy32 发送 : " + s, Color.LightGreen);
